@@ -1,0 +1,9 @@
+namespace ToolsCommon.escort.util
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class QrcodeUtil
+    {
+    }
+}

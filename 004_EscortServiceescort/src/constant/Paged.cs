@@ -1,0 +1,7 @@
+namespace EscortService.escort.constant
+{
+    public class Paged
+    {
+        public static int pageSize = 13;
+    }
+}

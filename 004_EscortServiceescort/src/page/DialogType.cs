@@ -1,0 +1,5 @@
+namespace EscortService.escort.page {
+    enum DialogType {
+        succ, err,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EscortService.escort.service
+{
+    public class BaseService
+    {
+        public BaseService()
+        {
+        }
+    }
+}

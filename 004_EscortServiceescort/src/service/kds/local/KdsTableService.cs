@@ -1,0 +1,91 @@
+using EscortService.escort.service.kds.local;
+using EscortService.escort.service.model.kds;
+using SqlSugar;
+using System.Collections.Generic;
+using ToolsCommon.escort.util;
+
+namespace EscortService.escort.service.kds.local
+{
+    public class KdsTableService
+    {
+        static KdsTableService()
+        {
+            LogUtil.init(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        }
+        /// <summary>
+        /// Pages tables, optionally narrowed to names containing filter.dataLike. total gets the
+        /// full match count; pageIndex 2 with pageSize 20 returns rows 21 to 40.
+        /// </summary>
+        public static List<KdsTable> query(BaseFilter filter, ref int total)
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                List<IConditionalModel> conModels = new List<IConditionalModel>();
+                // Without filter text every table is paged.
+                if (Assert.isNotNull(filter) && Assert.isNotBlank(filter.dataLike))
+                {
+                    conModels.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
+                }
+                return db.Queryable<KdsTable>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
+            }
+        }
+        /// <summary>
+        /// Returns null when no row has this id.
+        /// </summary>
+        public static KdsTable query(int id)
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                return db.Queryable<KdsTable>().Where(it => it.id == id).First();
+            }
+        }
+        /// <summary>
+        /// A positive id updates that row; zero or below inserts and returns the entity with its
+        /// generated id.
+        /// </summary>
+        public static KdsTable saveOrModify(KdsTable entry)
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                if (entry.id > 0)
+                {
+                    db.Updateable(entry).ExecuteCommand();
+                }
+                else
+                {
+                    entry = db.Insertable(entry).ExecuteReturnEntity();
+                }
+            }
+            return entry;
+        }
+
+        /// <summary>
+        /// Inserts the whole list in one command and returns the number of rows written.
+        /// </summary>
+        public static int batchSaveEntitys(List<KdsTable> list)
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                return db.Insertable(list).ExecuteCommand();
+            }
+        }
+        public static int remove(int id)
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                return db.Deleteable<KdsTable>().Where(it => it.id == id).ExecuteCommand();
+            }
+        }
+
+        /// <summary>
+        /// No condition, so every table row is deleted.
+        /// </summary>
+        public static int removeAll()
+        {
+            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            {
+                return db.Deleteable<KdsTable>().ExecuteCommand();
+            }
+        }
+    }
+}

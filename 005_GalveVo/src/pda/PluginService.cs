@@ -1,0 +1,13 @@
+using PosTunnel.pda;
+using PosTunnel.pda.bo;
+
+namespace GalveVo.pda
+{
+    public class PluginService : IPluginService
+    {
+        public PluginBO pluginVerion()
+        {
+            return new PluginBO { version = 3, text = "V1.0.3" }; 
+        }
+    }
+}
