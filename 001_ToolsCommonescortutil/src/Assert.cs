@@ -24,7 +24,7 @@ namespace ToolsCommon.escort.util
         /// True as soon as one element is blank. An empty array gives false, and a null array
         /// throws.
         /// </summary>
-        public static bool isBlanks(string[] args)
+        public static bool isBlanks(params string[] args)
         {
             // 是否有空参数
             foreach (var arg in args)

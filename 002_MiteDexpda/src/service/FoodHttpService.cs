@@ -6,7 +6,7 @@ using MiteDex.pda.response;
 using MiteDex.pda.response.food;
 using MiteDex.pda.response.note;
 using MiteDex.pda.util;
-using MiteDex.pda.util.MoreTuple;
+using static MiteDex.pda.util.MoreTuple;
 using PosTunnel.pda.bo;
 using ToolsCommon.escort.util;
 

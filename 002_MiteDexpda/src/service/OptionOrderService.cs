@@ -4,7 +4,6 @@ using MiteDex.pda.request;
 using MiteDex.pda.response;
 using MiteDex.pda.response.order;
 using MiteDex.pda.response.table;
-using MiteDex.pda.response.third;
 using MiteDex.pda.util;
 using PosTunnel.pda.bo;
 using ToolsCommon.escort.util;

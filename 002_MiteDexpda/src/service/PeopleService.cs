@@ -5,7 +5,6 @@ using MiteDex.pda.response;
 using MiteDex.pda.response.login;
 using MiteDex.pda.util;
 using PosTunnel.pda.bo;
-using PosTunnel.pda.dal;
 using ToolsCommon.escort.util;
 
 namespace MiteDex.pda.service
