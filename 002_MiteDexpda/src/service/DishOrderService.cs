@@ -53,7 +53,7 @@ namespace MiteDex.pda.service
                 }
 
                 //开台
-                if (tableItem.tableStatus == 0)
+                if (tableItem.tableStatus == 10)
                 {
                     tableItem = TableHttpService.httpTableOperation(tableItem.tableName, orderBO.peopleNum,  out error);
                     if (Assert.isNotBlank(error))
@@ -141,6 +141,7 @@ namespace MiteDex.pda.service
             }
             catch (Exception e)
             {
+                error = "点菜业务异常";
                 LogUtil.error("点菜业务异常", e);
             }
             return null;
@@ -350,7 +351,7 @@ namespace MiteDex.pda.service
                 
                 var request = new OptionRequest()
                 {
-                    accessToken = "TC",
+                    actionType = "TC",
                     foodLst = list,
                     saasOrderKey = orderInfo.orderId,
                 };
@@ -370,6 +371,7 @@ namespace MiteDex.pda.service
             }
             catch (Exception e)
             {
+                error = "退菜业务异常";
                 LogUtil.error("退菜业务异常", e);
             }
             return false;

@@ -73,7 +73,7 @@ namespace MiteDex.pda.service
                         OrderData orderData = response.data;
                         List<OrderDetailBO> detailBos = new List<OrderDetailBO>();
                         // Every line arrives unmodified, with outTag and isModify both false.
-                        foreach (DetailList detail in orderData.foodSumLst)
+                        foreach (DetailList detail in orderData.foodSumLst ?? new List<DetailList>())
                         {
                                 detailBos.Add(new OrderDetailBO
                                 {
@@ -103,7 +103,7 @@ namespace MiteDex.pda.service
             }
             catch (Exception e)
             {
-                // Error is not set here, so a null result can come with a blank or earlier error.
+                error = "查询订单异常";
                 LogUtil.error("查询订单异常", e);
             }
 
@@ -143,6 +143,7 @@ namespace MiteDex.pda.service
             }
             catch (Exception e)
             {
+                error = "打印订单异常";
                 LogUtil.error("打印订单异常", e);
             }
 
