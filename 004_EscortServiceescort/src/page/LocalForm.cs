@@ -75,7 +75,7 @@ namespace EscortService.escort.page
                     {
                         // The upgrader runs only when the download left no message, and it gets
                         // the package path as its argument.
-                        if (Assert.isBlank(msg) && CmdUtil.startExeArgs("AutoUpgrade.exe", filePath, ref msg))
+                        if (Assert.isBlank(msg) && CmdUtil.startExeArgs("AutoUpgrade.exe", filePath, out msg))
                         {
                             System.Windows.Forms.Application.Exit();
                             // Environment.Exit ends the process even if other foreground threads

@@ -74,8 +74,9 @@ namespace GalveVo.database
                 // Stored only after a successful test. On failure, the previous configuration
                 // stays in use.
                 connectionConfig = buildConfig(configBO);
+                return true;
             }
-            return true;
+            return false;
         }
 
         private static SqlSugar.ConnectionConfig buildConfig(ConfigBO configBO)

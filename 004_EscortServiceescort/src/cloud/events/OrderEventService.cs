@@ -11,6 +11,7 @@ using EscortService.escort.service.model.pda;
 using EscortService.escort.util;
 using PosTunnel.pda.bo;
 using ToolsCommon.escort.util;
+using OrderInfoBO = EscortService.escort.cloud.bo.OrderInfoBO;
 
 namespace EscortService.escort.cloud.events {
     public class OrderEventService {

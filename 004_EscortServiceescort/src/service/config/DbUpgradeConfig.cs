@@ -31,7 +31,7 @@ namespace EscortService.escort.service.config {
                     db.Ado.BeginTran();
                     // Without a sys_config table the database counts as new, so every script runs
                     // from version 0.
-                    var tableName = db.Ado.GetString(@"SELECT table_name FROM information_schema.TABLES WHERE table_name ='sys_config'");
+                    var tableName = db.Ado.GetString(@"SELECT table_name FROM information_schema.TABLES WHERE table_name ='sys_config' AND table_schema = DATABASE()");
                     int nowVersion = 0;
                     if (Assert.isNotBlank(tableName)) {
                         nowVersion = db.Ado.GetInt(@"select context from sys_config where code='db_version'");

@@ -5,7 +5,6 @@ using EscortService.escort.service.model.kds;
 using EscortService.escort.service.model.system;
 using EscortService.escort.service.system;
 using PosTunnel.kds.bo;
-using PosTunnel.pda.filter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using EscortService.escort.common.type.data;
 using SqlSugar;
 using System;
 using System.Collections.Generic;

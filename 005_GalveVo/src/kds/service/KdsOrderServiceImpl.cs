@@ -1,4 +1,5 @@
 using SqlSugar;
+using SqlSugar.Extensions;
 using GalveVo.database;
 using GalveVo.kds.dto;
 using GalveVo.pda.dto;

@@ -101,8 +101,6 @@ namespace EscortService.escort.service.kds.local
                     List<String> savedCateCodes = db.Queryable<KdsCategory>().Select(it => it.code).ToList();
                     foreach (KdsCategoryBO kdsMenuBO in list)
                     {
-                        if (Assert.isEmpty(savedCateCodes) || !savedCateCodes.Contains(kdsMenuBO.id))
-                        {
                             if(savedCateCodes.Contains(kdsMenuBO.id))
                             {
                                 updateList.Add(new KdsCategory()
@@ -124,7 +122,6 @@ namespace EscortService.escort.service.kds.local
                                     enable = true,
                                 });
                             }
-                        }
                     }
                     // 写入
                     if (Assert.nonEmpty(addList))

@@ -18,13 +18,13 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDetail> query(EscortService.escort.service.kds.local.filter.OrderFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text no condition is added, so every row is paged.
                 if (Assert.isNotNull(filter) && Assert.isNotBlank(filter.dataLike))
                 {
-                    conModels.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
+                    conModels.Add(new ConditionalModel() { FieldName = "menuName", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
                 }
                 return db.Queryable<KdsDetail>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
             }
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDetail query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsDetail>().Where(it => it.id == id).First();
             }
@@ -45,7 +45,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDetail saveOrModify(KdsDetail entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -64,14 +64,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsDetail> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDetail>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -82,7 +82,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDetail>().ExecuteCommand();
             }

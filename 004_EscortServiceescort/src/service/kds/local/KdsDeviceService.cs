@@ -18,7 +18,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDevice> query(EscortService.escort.service.kds.local.filter.DeviceFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // A blank type adds no condition, so all devices are paged.
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDevice> query(string type)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotBlank(type))
@@ -50,7 +50,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDevice> queryCode(string code)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotBlank(code))
@@ -65,7 +65,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDevice query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsDevice>().Where(it => it.id == id).First();
             }
@@ -76,7 +76,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDevice saveOrModify(KdsDevice entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -95,14 +95,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsDevice> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDevice>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -113,7 +113,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDevice>().ExecuteCommand();
             }

@@ -18,7 +18,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsGoods> query(EscortService.escort.service.kds.local.filter.FoodsFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotNull(filter))
@@ -43,7 +43,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsGoods query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsGoods>().Where(it => it.id == id).First();
             }
@@ -54,7 +54,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsGoods saveOrModify(KdsGoods entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -73,14 +73,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsGoods> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsGoods>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -91,7 +91,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsGoods>().ExecuteCommand();
             }

@@ -18,7 +18,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsHall> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every hall is paged.
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsHall query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsHall>().Where(it => it.id == id).First();
             }
@@ -45,7 +45,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsHall saveOrModify(KdsHall entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -64,14 +64,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsHall> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsHall>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -82,7 +82,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsHall>().ExecuteCommand();
             }

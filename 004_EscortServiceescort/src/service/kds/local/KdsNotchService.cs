@@ -18,7 +18,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every slot is paged.
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> query()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().ToList();
             }
@@ -44,7 +44,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> queryValid()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().Where(it=>it.enable==true).ToList();
             }
@@ -54,7 +54,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsNotch query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().Where(it => it.id == id).First();
             }
@@ -65,7 +65,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsNotch saveOrModify(KdsNotch entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -84,14 +84,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsNotch> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsNotch>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -102,7 +102,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsNotch>().ExecuteCommand();
             }

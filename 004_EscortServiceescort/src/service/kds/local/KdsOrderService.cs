@@ -18,13 +18,13 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsOrder> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every order is paged.
                 if (Assert.isNotNull(filter) && Assert.isNotBlank(filter.dataLike))
                 {
-                    conModels.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
+                    conModels.Add(new ConditionalModel() { FieldName = "tableName", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
                 }
                 return db.Queryable<KdsOrder>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
             }
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsOrder query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsOrder>().Where(it => it.id == id).First();
             }
@@ -45,7 +45,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsOrder saveOrModify(KdsOrder entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -64,14 +64,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsOrder> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsOrder>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -82,7 +82,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsOrder>().ExecuteCommand();
             }

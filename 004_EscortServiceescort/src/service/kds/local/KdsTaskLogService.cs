@@ -18,13 +18,13 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsTaskLog> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every log is paged.
                 if (Assert.isNotNull(filter) && Assert.isNotBlank(filter.dataLike))
                 {
-                    conModels.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
+                    conModels.Add(new ConditionalModel() { FieldName = "optionMan", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
                 }
                 return db.Queryable<KdsTaskLog>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
             }
@@ -34,7 +34,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsTaskLog query(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Queryable<KdsTaskLog>().Where(it => it.id == id).First();
             }
@@ -45,7 +45,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsTaskLog saveOrModify(KdsTaskLog entry)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -64,14 +64,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsTaskLog> list)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsTaskLog>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -82,7 +82,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.kds.local.DbHelper.getInstance())
+            using (var db = escort.service.DbHelper.getInstance())
             {
                 return db.Deleteable<KdsTaskLog>().ExecuteCommand();
             }

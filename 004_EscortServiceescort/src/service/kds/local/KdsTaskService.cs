@@ -20,7 +20,7 @@ namespace EscortService.escort.service.kds.local {
             using (var db = DbHelper.getInstance()) {
                 var conditions = new List<IConditionalModel>();
                 if (Assert.isNotNull(filter) && Assert.isNotBlank(filter.dataLike)) {
-                    conditions.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike }); //like查询
+                    conditions.Add(new ConditionalModel() { FieldName = "menuName", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike }); //like查询
                 }
 
                 var query = db.Queryable<KdsTask>().Where(conditions);

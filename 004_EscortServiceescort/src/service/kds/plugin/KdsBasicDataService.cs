@@ -1,9 +1,6 @@
-using EscortService.escort.service.core.plugin;
 using EscortService.escort.service.pda.plugin;
 using PosTunnel.kds;
 using PosTunnel.kds.bo;
-using PosTunnel.marketing.bo;
-using PosTunnel.marketing.filter;
 using PosTunnel.pda;
 using System;
 using System.Collections.Generic;

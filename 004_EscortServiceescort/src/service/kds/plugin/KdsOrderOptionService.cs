@@ -1,4 +1,3 @@
-using EscortService.escort.service.core.plugin;
 using EscortService.escort.service.pda.plugin;
 using PosTunnel.kds;
 using PosTunnel.kds.bo;
@@ -61,7 +60,7 @@ namespace EscortService.escort.service.kds.plugin
                 LogUtil.info(string.Format("过滤参数：{0}", ConvertUtil.toString(filter)));
                 if (Assert.isNotNull(service))
                 {
-                    families = service.queryOrders(filter, ref error);
+                    families = service.queryOrders(filter, out error);
                 }
                 else
                 {
@@ -95,7 +94,7 @@ namespace EscortService.escort.service.kds.plugin
                 LogUtil.info(string.Format("修改菜品参数：{0}", ConvertUtil.toString(orderBO)));
                 if (Assert.isNotNull(service))
                 {
-                    result = service.modifyOrder(orderBO, ref error);
+                    result = service.modifyOrder(orderBO, out error);
                 }
                 else
                 {

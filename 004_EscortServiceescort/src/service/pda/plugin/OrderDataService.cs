@@ -68,7 +68,7 @@ namespace EscortService.escort.service.pda.plugin
                 LogUtil.info(string.Format("点菜参数：{0}", ConvertUtil.toString(orderBO)));
                 if (Assert.isNotNull(orderService))
                 {
-                    str = orderService.dishOrder(orderBO, ref error);
+                    str = orderService.dishOrder(orderBO, out error);
                 }
                 else
                 {
@@ -100,7 +100,7 @@ namespace EscortService.escort.service.pda.plugin
                 LogUtil.info(string.Format("餐桌参数：tableId = {0}", tableId));
                 if (Assert.isNotNull(orderService))
                 {
-                    bo = orderService.queryOrder(tableId, ref error);
+                    bo = orderService.queryOrder(tableId, out error);
                 }
                 else
                 {
@@ -132,7 +132,7 @@ namespace EscortService.escort.service.pda.plugin
                 LogUtil.info(string.Format("退菜参数：{0}", toLogString(orderInfo)));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.cancelOrder(orderInfo, ref error);
+                    flag = orderService.cancelOrder(orderInfo, out error);
                 }
                 else
                 {
@@ -163,7 +163,7 @@ namespace EscortService.escort.service.pda.plugin
                 LogUtil.info(string.Format("修改菜品参数：{0}", toLogString(orderInfo)));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.modifyOrder(orderInfo, ref error);
+                    flag = orderService.modifyOrder(orderInfo, out error);
                 }
                 else
                 {
@@ -194,7 +194,7 @@ namespace EscortService.escort.service.pda.plugin
                 LogUtil.info(string.Format("订单打印参数：tableId = {0}", tableId));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.printOrder(tableId, ref error);
+                    flag = orderService.printOrder(tableId, out error);
                 }
                 else
                 {

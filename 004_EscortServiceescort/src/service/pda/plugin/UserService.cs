@@ -54,7 +54,7 @@ namespace EscortService.escort.service.pda.plugin
             try {
                 if (Assert.isNotNull(userService))
                 {
-                    return userService.loadUser(ref error);
+                    return userService.loadUser(out error);
                 }
                 error = "实例化对象为空";
             }
@@ -76,7 +76,7 @@ namespace EscortService.escort.service.pda.plugin
             {
                 if (Assert.isNotNull(userService))
                 {
-                    return userService.login(user, ref error);
+                    return userService.login(user, out error);
                 }
                 error = "实例化对象为空";
             }
