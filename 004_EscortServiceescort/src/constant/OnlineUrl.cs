@@ -4,7 +4,12 @@ namespace EscortService.escort.constant
     {
         private static bool online = true;//true线上/false线下
 
-        private static string baseUrl = string.Format("http://{0}:8082/api", online?"www.pos-cloud.example":"192.168.10.101");
+        /// <summary>
+        /// The sys_config setting host_server, when set, gives the whole address (such as
+        /// http://127.0.0.1:8082/api); it is read once, the first time a cloud address is used.
+        /// </summary>
+        private static string baseUrl = service.system.ConfigService.queryConfig(service.system.ConfigService.SERVICE_HOST)?.context
+            ?? string.Format("http://{0}:8082/api", online?"www.pos-cloud.example":"192.168.10.101");
 
         /// <summary>
         /// 代理登陆

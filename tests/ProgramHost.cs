@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using MySqlConnector;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs EscortService.exe's Main in an AppDomain of its own, as the program runs (its entry
+    /// assembly gives the embedded DbConfig.xml), on an STA thread; code runs inside it through run.
+    /// </summary>
+    public class ProgramHost : IDisposable
+    {
+        public const int PORT = 8088;
+        public static readonly string DB = "server=127.0.0.1;port=3636;Uid=root;Pwd=YOUR_DB_PASSWORD;Database=";
+
+        public readonly AppDomain domain;
+        private readonly Thread thread;
+
+        public ProgramHost(bool emptyDatabase)
+        {
+            if (emptyDatabase)
+            {
+                sql("mysql", "DROP DATABASE IF EXISTS escort_server");
+            }
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EscortService.exe");
+            domain = AppDomain.CreateDomain("EscortService", null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = exe + ".config"
+            });
+            thread = new Thread(() => domain.ExecuteAssembly(exe));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            waitFor(() => portAnswers(PORT), "the web port");
+            waitFor(() => (bool)get(() => AppDomain.CurrentDomain.SetData("r", Application.OpenForms.Count > 0)), "the main window");
+        }
+
+        public void run(CrossAppDomainDelegate action)
+        {
+            domain.DoCallBack(action);
+        }
+
+        /// <summary>Runs action in the program, which leaves its answer with SetData("r", …).</summary>
+        public object get(CrossAppDomainDelegate action)
+        {
+            domain.DoCallBack(action);
+            return domain.GetData("r");
+        }
+
+        /// <summary>Closes the main window as a user would, and waits for Main to end.</summary>
+        public void close()
+        {
+            run(() =>
+            {
+                Form main = Application.OpenForms[0];
+                main.Invoke(new Action(main.Close));
+            });
+            Assert.True(thread.Join(30000), "Main did not end");
+        }
+
+        public void Dispose()
+        {
+            if (thread.IsAlive)
+            {
+                close();
+            }
+            AppDomain.Unload(domain);
+        }
+
+        public static object sql(string database, string text)
+        {
+            using (MySqlConnection connection = new MySqlConnection(DB + database))
+            {
+                connection.Open();
+                using (MySqlCommand command = new MySqlCommand(text, connection))
+                {
+                    return command.ExecuteScalar();
+                }
+            }
+        }
+
+        public static bool portAnswers(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port))
+                {
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        public static void waitFor(Func<bool> done, string what)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(done(), "timed out waiting for " + what);
+        }
+    }
+}
