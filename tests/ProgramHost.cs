@@ -53,6 +53,15 @@ namespace Tests
             return domain.GetData("r");
         }
 
+        /// <summary>
+        /// Inside the program (from run or get): runs action on its UI thread, as a click would.
+        /// </summary>
+        public static void onUi(Action action)
+        {
+            Form main = Application.OpenForms[0];
+            main.Invoke(action);
+        }
+
         /// <summary>Closes the main window as a user would, and waits for Main to end.</summary>
         public void close()
         {
