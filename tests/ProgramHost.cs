@@ -38,6 +38,12 @@ namespace Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             waitFor(() => portAnswers(PORT), "the web port");
+            // No test reaches the maker's cloud: until a test points it at the cloud stand-in, the
+            // cloud address is a port on this machine where nothing listens.
+            if (ProgramHost.sql("escort_server", "select count(*) from sys_config where code='host_server'").ToString() == "0")
+            {
+                sql("escort_server", "insert into sys_config (code, context) values ('host_server', 'http://127.0.0.1:9/api')");
+            }
             waitFor(() => (bool)get(() => AppDomain.CurrentDomain.SetData("r", Application.OpenForms.Count > 0)), "the main window");
         }
 

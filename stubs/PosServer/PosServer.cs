@@ -4,7 +4,7 @@
 // memory, seeded from pos-data.json beside it (or the file named on the command line), reads MiteDex's
 // form-encoded fields (nested objects arrive as JSON text in a field) and answers
 // {code, success, msg, data}, code "000" on success. Calls other than login need an accessToken that
-// a login handed out.
+// a login handed out. A post to the bare address (MiteDex's connection test) answers with the shop.
 // Run: mono PosServer.exe <port> [data.json]   (listens on http://127.0.0.1:<port>/)
 using System;
 using System.Collections.Generic;
@@ -150,6 +150,10 @@ namespace PosServer
         private JObject dispatch(string path, NameValueCollection form)
         {
             const string prefix = "/saas/";
+            if (path == "/")
+            {
+                return ok(shop);
+            }
             if (!path.StartsWith(prefix))
             {
                 return null;

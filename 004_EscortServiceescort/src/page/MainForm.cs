@@ -26,6 +26,11 @@ namespace EscortService.escort.page
             addPage("菜品管理", () => new MenuPage());
             addPage("软件版本", () => new SoftVersionPage());
             addForm("软件更新", () => new LocalForm());
+            addForm("收银设置", () => new PluginEdit());
+            addForm("门店注册", () => new ShopEdit());
+            addPage("PDA设备", () => new DevicePage());
+            addPage("KDS订单", () => new KdsOrderPage());
+            addForm("点菜测试", () => new DishForm());
         }
 
         /// <summary>

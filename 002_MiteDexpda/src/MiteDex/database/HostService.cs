@@ -40,8 +40,8 @@ namespace MiteDex.database {
 
             LogUtil.info( "*****"+result);
 
-            // Returns true whatever the post did, so callers must read error to learn the outcome.
-            return true;
+            // The post's error (no answer, or a status other than 200) fails the test.
+            return Assert.isBlank(error);
         }
     }
 }

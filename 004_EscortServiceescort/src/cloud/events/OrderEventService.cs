@@ -102,6 +102,7 @@ namespace EscortService.escort.cloud.events {
                 amount += dmAmount + noteAmount;
                 result.Add(info);
             }
+            orderBO.data = result;
             orderBO.amount = amount;
         }
 

@@ -64,7 +64,8 @@ namespace EscortService.escort.common.web
                 }
                 byte[] content = Encoding.UTF8.GetBytes(ConvertUtil.toString(response));
                 e.Response.ContentType = "application/json; charset=utf-8";
-                e.Response.Close(content, false);
+                e.Response.ContentLength64 = content.Length;
+                e.Response.Close(content, true);
             };
             server.Start();
             LogUtil.info("web服务启动，端口：" + port);

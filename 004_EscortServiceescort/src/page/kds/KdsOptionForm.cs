@@ -80,7 +80,8 @@ namespace EscortService.escort.page.kds
             {
                 list.Add(item.Value);
             }
-            KdsOrderBO orderBO = order;
+            // A copy, so the order keeps all its dishes for the whole-order buttons.
+            KdsOrderBO orderBO = ConvertUtil.toObject<KdsOrderBO>(ConvertUtil.toString(order));
             orderBO.details = list;
             return orderBO;
         }
@@ -141,7 +142,7 @@ namespace EscortService.escort.page.kds
         /// <param name="e"></param>
         private void btnCook_Click(object sender, EventArgs e)
         {
-            KdsOrderBO orderBO = optionOrder();
+            KdsOrderBO orderBO = this.order;
             orderBO.optionType = PdaOption.OPTION_ALL_RUSH0;
             optionAction(orderBO);
         }

@@ -1,7 +1,11 @@
+using EscortService.escort.service.pda.plugin;
+using PosTunnel.pda.bo;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ToolsCommon.escort.util;
 
 namespace EscortService.escort.page.pda
 {
@@ -51,7 +55,48 @@ namespace EscortService.escort.page.pda
         private void btnOK_Click(object sender, EventArgs e)
         {
             isOK = true;
+            sendTestOrder();
             this.Close();
+        }
+
+        /// <summary>
+        /// Sends one of the first dish the plugin's menu lists, for the table and waiter typed in,
+        /// through the plugin's order path, and shows the plugin's answer.
+        /// </summary>
+        private void sendTestOrder()
+        {
+            DishParam param = this.dishParam;
+            string error = "";
+            string orderNo = null;
+            List<MenuBO> menus = BasicDataService.getInstance().loadMenu(out error);
+            if (Assert.isBlank(error) && Assert.isEmpty(menus))
+            {
+                error = "菜品为空";
+            }
+            if (Assert.isBlank(error))
+            {
+                MenuBO menu = menus[0];
+                UnitBO unit = Assert.nonEmpty(menu.unitData) ? menu.unitData[0] : new UnitBO();
+                DishMenuBO dish = new DishMenuBO() { menuId = menu.id, menuName = menu.name, quantity = 1, price = unit.price, unit = unit.unit };
+                DishOrderBO order = new DishOrderBO()
+                {
+                    serial = Guid.NewGuid().ToString("N"),
+                    waiterCode = param.waiterCode,
+                    waiterPwd = param.waiterPwd,
+                    peopleNum = 1,
+                    tableId = param.tableId,
+                    dishMenus = new List<DishMenuBO>() { dish }
+                };
+                orderNo = OrderDataService.getInstance().dishOrder(order, out error);
+            }
+            if (Assert.isNotBlank(error))
+            {
+                this.ShowErrorDialog(error);
+            }
+            else
+            {
+                this.ShowSuccessDialog("下单成功，单号：" + orderNo);
+            }
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -63,8 +63,9 @@ namespace EscortService.escort.page.pda
                     if (menuEdit.IsOK)
                     {
                         MenuService.saveOrModify(menuEdit.pdaEntry);
-                        // This rebinds the current page from the cached list without querying the
-                        // source again.
+                        // The cached dishes take the saved limits, then the current page is
+                        // rebound from them without querying the source again.
+                        MenuService.buildMenus(baseData, out string error);
                         filterData();
                     }
                 }

@@ -148,6 +148,7 @@ namespace EscortService.escort.page.system
         /// </summary>
         private void cleanSelected()
         {
+            selectedRowId = -1;
             dataGridViewDetail.ClearSelection();
         }
 

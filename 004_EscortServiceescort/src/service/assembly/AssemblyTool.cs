@@ -38,7 +38,9 @@ namespace EscortService.escort.service.assembly {
                 LogUtil.info(error + pluginType.code);
                 return;
             }
-            AppDomain domain = AppDomain.CreateDomain(posCode);
+            // The new domain takes this domain's settings (its folder), as .NET gives it; Mono would
+            // give it the first domain's, where EscortService may not lie.
+            AppDomain domain = AppDomain.CreateDomain(posCode, null, AppDomain.CurrentDomain.SetupInformation);
             // The proxy is built inside the new domain and reached across the boundary. This makes
             // LoadFrom pull the plugin into that domain, not this one.
             ObjectProxy op = domain.CreateInstanceAndUnwrap(Assembly.GetAssembly(typeof(ObjectProxy)).FullName, typeof(ObjectProxy).ToString()) as ObjectProxy;

@@ -55,7 +55,7 @@ namespace EscortService.escort.service.kds
                     }
                 }
                 data = KdsOrderOptionService.getInstance().queryOrders(null, out error);
-                foreach (KdsOrderBO kdsOrderBO in data)
+                foreach (KdsOrderBO kdsOrderBO in data ?? new List<KdsOrderBO>())
                 {
                     // Orders outside the claimed tables stay in the result, without
                     // buildOrderConfig applied.

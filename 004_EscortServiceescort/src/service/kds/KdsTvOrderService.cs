@@ -74,8 +74,10 @@ namespace EscortService.escort.service.kds
                                             {
                                                 perOrderList = data[deviceCode];
                                             }
-                                            order.details = kv.Value;
-                                            perOrderList.Add(order);
+                                            // Each screen gets its own copy with its own dishes.
+                                            KdsOrderBO screenOrder = ConvertUtil.toObject<KdsOrderBO>(ConvertUtil.toString(order));
+                                            screenOrder.details = kv.Value;
+                                            perOrderList.Add(screenOrder);
                                             data[deviceCode] = perOrderList;
                                         }
                                     }

@@ -9,8 +9,8 @@ using System.Collections.Generic;
 namespace EscortService.escort.service.pda.plugin
 {
     /// <summary>
-    /// Base for plugin-backed services. Every subclass shares one static cache that maps an
-    /// interface key to one instance.
+    /// Base for plugin-backed services. Every subclass shares one static cache that maps a
+    /// plugin code and interface key to one instance.
     /// </summary>
     public class PluginBaseService
     {
@@ -63,11 +63,11 @@ namespace EscortService.escort.service.pda.plugin
                     return null;
                 }
                 object item = null;
-                // The cache key is only the interface key, not the plugin code. If the configured
-                // plugin changes, the old instance is still returned until resetInstances runs.
-                if (Assert.isNotNull(keyInstances) && keyInstances.ContainsKey(key))
+                // The cache key is the plugin code with the interface key, so each plugin keeps its
+                // own instances.
+                if (Assert.isNotNull(keyInstances) && keyInstances.ContainsKey(plugin.pluginCode + ":" + key))
                 {
-                    return keyInstances[key];
+                    return keyInstances[plugin.pluginCode + ":" + key];
                 }
                 PosPluginType pluginType = PosPluginType.valueOf(plugin.pluginCode);
                 if (Assert.isNull(pluginType.typeDict) || !pluginType.typeDict.ContainsKey(key))
@@ -79,7 +79,7 @@ namespace EscortService.escort.service.pda.plugin
                 // throws, and the catch reports that as a load error.
                 Type type = Type.GetType(pluginType.typeDict[key]);
                 item = Activator.CreateInstance(type);
-                keyInstances[key] = item;
+                keyInstances[plugin.pluginCode + ":" + key] = item;
                 return item;
             } catch (Exception exc)
             {
@@ -103,9 +103,9 @@ namespace EscortService.escort.service.pda.plugin
                     return null;
                 }
                 object item = null;
-                if (Assert.isNotNull(keyInstances) && keyInstances.ContainsKey(key))
+                if (Assert.isNotNull(keyInstances) && keyInstances.ContainsKey(plugin.pluginCode + ":" + key))
                 {
-                    return keyInstances[key];
+                    return keyInstances[plugin.pluginCode + ":" + key];
                 }
                 PosPluginType pluginType = PosPluginType.valueOf(plugin.pluginCode);
                 if (Assert.isNull(pluginType.typeDict) || !pluginType.typeDict.ContainsKey(key))
@@ -115,7 +115,7 @@ namespace EscortService.escort.service.pda.plugin
                 }
                 Type type = Type.GetType(pluginType.typeDict[key]);
                 item = Activator.CreateInstance(type);
-                keyInstances[key] = item;
+                keyInstances[plugin.pluginCode + ":" + key] = item;
                 return item;
             }
             catch (Exception exc)

@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using EscortService.escort.constant;
+using EscortService.escort.page.kds;
+using EscortService.escort.service.kds;
+using EscortService.escort.service.kds.local;
+using EscortService.escort.service.kds.plugin;
+using EscortService.escort.service.model.kds;
+using EscortService.escort.service.model.pda;
+using EscortService.escort.service.pda.plugin;
+using EscortService.escort.service.system;
+using PosServer;
+using PosTunnel.kds;
+using PosTunnel.kds.bo;
+using PosTunnel.kds.filter;
+using PosTunnel.pda.bo;
+using Sunny.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The running program with MiteDex saved and applied as its plugin, pointed at a POS stand-in.
+    /// </summary>
+    public class FormsFixture : IDisposable
+    {
+        public readonly ProgramHost program;
+        public readonly PosHttpServer pos;
+
+        public FormsFixture()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            pos = PosHttpServer.start(port);
+            program = new ProgramHost(true);
+            program.domain.SetData("pos", "http://127.0.0.1:" + port);
+            program.run(() =>
+            {
+                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("pos"), dbUser = "1001", dbPwd = "123456" });
+                DbConfigService.resetDbConfig(out string error);
+                PluginBaseService.resetInstances();
+                AppDomain.CurrentDomain.SetData("r", error);
+            });
+            Assert.Equal("", program.domain.GetData("r"));
+        }
+
+        public void Dispose()
+        {
+            program.Dispose();
+            pos.stop();
+        }
+    }
+
+    /// <summary>
+    /// The KDS plugin, which only GalveVo has (on SQL Server): hands out the orders a test gives it and
+    /// keeps what modifyOrder was sent. Planted in KdsOrderOptionService, which keeps it while MiteDex
+    /// has no KDS interface to replace it.
+    /// </summary>
+    public class KdsPluginSpy : IKdsOrderService
+    {
+        public static List<KdsOrderBO> orders = new List<KdsOrderBO>();
+        public static List<string> sent = new List<string>();
+
+        /// <summary>Null leaves no KDS service, as a start with MiteDex does.</summary>
+        public static void plant(IKdsOrderService service)
+        {
+            typeof(KdsOrderOptionService).GetField("service", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, service);
+        }
+
+        public List<KdsOrderBO> queryOrders(KdsOrderFilter filter, out string error)
+        {
+            error = "";
+            return orders;
+        }
+
+        public bool modifyOrder(KdsOrderBO orderBO, out string error)
+        {
+            error = "";
+            sent.Add(orderBO.optionType + " " + string.Join(",", orderBO.details.Select(d => d.menuName)));
+            return true;
+        }
+    }
+
+    public class FormsTest : IClassFixture<FormsFixture>
+    {
+        private readonly ProgramHost program;
+
+        public FormsTest(FormsFixture forms)
+        {
+            program = forms.program;
+        }
+
+        // The helpers below run inside the program's domain.
+
+        /// <summary>Answers every dialog with yes and keeps "kind:text;" of each in "said".</summary>
+        private static void listen()
+        {
+            AppDomain.CurrentDomain.SetData("said", "");
+            UIMessageBox.Answer = (kind, text) =>
+            {
+                AppDomain.CurrentDomain.SetData("said", AppDomain.CurrentDomain.GetData("said") + kind + ":" + text + ";");
+                return true;
+            };
+        }
+
+        private static Control find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true)[0];
+        }
+
+        private static void click(string button)
+        {
+            ProgramHost.onUi(() => ((UIButton)find(Application.OpenForms[0], button)).PerformClick());
+        }
+
+        /// <summary>Clicks, then double-clicks when asked, the grid row whose column holds value.</summary>
+        private static void clickRow(string page, string column, string value, bool twice)
+        {
+            ProgramHost.onUi(() =>
+            {
+                DataGridView grid = (DataGridView)find(find(Application.OpenForms[0], page), "dataGridViewDetail");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => value.Equals(r.Cells[column].Value));
+                grid.CurrentCell = row.Cells[1];
+                string handler = twice ? "OnCellDoubleClick" : "OnCellClick";
+                typeof(DataGridView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, row.Index) });
+            });
+        }
+
+        private static KdsOrderBO order()
+        {
+            return new KdsOrderBO
+            {
+                orderId = "SO2405180012", tableId = "A03", tableName = "大厅3号", dishTime = "2024-05-18 12:00:00", describe = "",
+                details = new List<KdsDetailBO>
+                {
+                    new KdsDetailBO { detailId = "I12-1", menuId = "0102", menuName = "鲈鱼", categoryId = "01" },
+                    new KdsDetailBO { detailId = "I12-2", menuId = "0201", menuName = "米饭", categoryId = "02" }
+                }
+            };
+        }
+
+        [Fact]
+        public void devicesAreListedEditedAndRemoved()
+        {
+            ProgramHost.sql("escort_server", "insert into pda_device(code, name, remember_me, enable) values('PDA-F1', '一号', 0, 1), ('PDA-F2', '二号', 0, 1)");
+            program.run(() =>
+            {
+                listen();
+                FormEx.Shown = form =>
+                {
+                    find(form, "editName").Text = "吧台PDA";
+                    ((CheckBox)find(form, "rboEnable")).Checked = false;
+                    ((UIEditForm)form).btnOK.PerformClick();
+                };
+                click("PDA设备");
+                clickRow("DevicePage", "code", "PDA-F2", true);
+                clickRow("DevicePage", "code", "PDA-F1", false);
+                click("btnRemove");
+            });
+            Assert.Equal("ask:确定要删除么？;", program.domain.GetData("said"));
+            Assert.Equal("PDA-F2 吧台PDA 0", ProgramHost.sql("escort_server", "select group_concat(concat_ws(' ', code, name, enable)) from pda_device"));
+        }
+
+        [Fact]
+        public void kdsOrderPageAnswersThatMiteDexLacksKdsInterface()
+        {
+            program.run(() =>
+            {
+                listen();
+                KdsPluginSpy.plant(null);
+                click("KDS订单");
+                ProgramHost.onUi(() => AppDomain.CurrentDomain.SetData("r", ((DataGridView)find(find(Application.OpenForms[0], "KdsOrderPage"), "dataGridViewDetail")).Rows.Count));
+            });
+            Assert.Equal("error:实例化对象为空;", program.domain.GetData("said"));
+            Assert.Equal(0, program.domain.GetData("r"));
+        }
+
+        [Fact]
+        public void optionFormSendsWholeOrderForWholeOrderButtonsAndTickedDishesOtherwise()
+        {
+            program.run(() =>
+            {
+                listen();
+                KdsPluginSpy.plant(new KdsPluginSpy());
+                KdsPluginSpy.sent.Clear();
+                FormEx.Shown = form =>
+                {
+                    find(form, "layoutPanel").Controls.OfType<CheckBox>().Single(c => c.Text == "米饭").Checked = true;
+                    foreach (string button in new[] { "btnSelectOut", "btnAllOut", "btnCook" })
+                    {
+                        ((UIButton)find(form, button)).PerformClick();
+                    }
+                };
+                ProgramHost.onUi(() =>
+                {
+                    using (KdsOptionForm form = new KdsOptionForm(order()))
+                    {
+                        form.ShowDialogWithMask();
+                    }
+                });
+                AppDomain.CurrentDomain.SetData("r", string.Join("|", KdsPluginSpy.sent));
+            });
+            Assert.Equal("option-tag 米饭|option-all-tag 鲈鱼,米饭|option-all-rush0 鲈鱼,米饭", program.domain.GetData("r"));
+            Assert.Equal(string.Concat(Enumerable.Repeat("success:操作成功;", 3)), program.domain.GetData("said"));
+        }
+
+        [Fact]
+        public void eachTvScreenGetsItsOwnDishesOfAnOrder()
+        {
+            program.run(() =>
+            {
+                KdsPluginSpy.plant(new KdsPluginSpy());
+                KdsPluginSpy.orders = new List<KdsOrderBO> { order() };
+                foreach (string dish in new[] { "01", "02" })
+                {
+                    KdsDevice screen = KdsDeviceService.saveOrModify(new KdsDevice { type = SoftType.TV().code, code = "TV-" + dish });
+                    KdsNotch notch = KdsNotchService.saveOrModify(new KdsNotch { name = "档口" + dish, devices = "[" + screen.id + "]", enable = true });
+                    KdsCategoryService.saveOrModify(new KdsCategory { code = dish, name = "类" + dish, notchId = "" + notch.id, enable = true });
+                }
+                Dictionary<string, List<KdsOrderBO>> screens = KdsTvOrderService.checkDataChange(out string error);
+                AppDomain.CurrentDomain.SetData("r", error + "|" + string.Join(";", screens.Select(s => s.Key + ":" + string.Join(",", s.Value.SelectMany(o => o.details).Select(d => d.menuName)))));
+            });
+            Assert.Equal("|TV-01:鲈鱼;TV-02:米饭", program.domain.GetData("r"));
+        }
+
+        [Fact]
+        public void dishFormSendsFirstMenuDishToPos()
+        {
+            program.run(() =>
+            {
+                listen();
+                FormEx.Shown = form =>
+                {
+                    find(form, "textTable").Text = "A01";
+                    find(form, "textCode").Text = "1001";
+                    find(form, "textPwd").Text = "123456";
+                    ((UIButton)find(form, "btnOK")).PerformClick();
+                };
+                click("点菜测试");
+                OrderInfoBO bill = OrderDataService.getInstance().queryOrder("A01", out string error);
+                AppDomain.CurrentDomain.SetData("r", error + "|" + bill.orderId + "|" + string.Join(",", bill.details.Select(d => d.menuId + " " + d.menuName + " " + d.quantity.ToString("0.##") + " " + d.unit)));
+            });
+            string[] stored = ((string)program.domain.GetData("r")).Split('|');
+            Assert.Equal(("", "0101 宫保鸡丁 1 份"), (stored[0], stored[2]));
+            Assert.Equal("success:下单成功，单号：" + int.Parse(stored[1].Substring(stored[1].Length - 4)) + ";", program.domain.GetData("said"));
+        }
+    }
+}
