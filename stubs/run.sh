@@ -15,8 +15,8 @@ trap 'kill $(jobs -p) 2>/dev/null' EXIT
 db() { mariadb --protocol=tcp -h127.0.0.1 -P3636 -uroot -pYOUR_DB_PASSWORD escort_server -Nse "$1" 2>/dev/null; }
 ( for _ in $(seq 100); do
     if db "select 1 from sys_config limit 1" >/dev/null; then
-      db "insert into sys_config (code, context) select 'host_server', 'http://127.0.0.1:8082/api' from dual
-          where not exists (select 1 from sys_config where code = 'host_server')"
+      db "delete from sys_config where code = 'host_server';
+          insert into sys_config (code, context) values ('host_server', 'http://127.0.0.1:8082/api')"
       break
     fi
     sleep 0.2

@@ -25,10 +25,11 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One cloud stand-in for the cloud tests, seeded from its own data file with one agent and two
-    /// server versions (their packages beside it). The program makes the local database on an empty
-    /// server and is closed (ending its scheduled cloud tasks) once host_server points at the stand-in;
-    /// the tests then call the cloud code here, where OnlineUrl reads host_server at its first use.
+    /// One cloud stand-in for the cloud tests, seeded from its own data file with one agent, two
+    /// server versions and a pda and a tv one (their packages beside it). The program makes the local
+    /// database on an empty server and is closed (ending its scheduled cloud tasks) once host_server
+    /// points at the stand-in; the tests then call the cloud code here, where OnlineUrl reads
+    /// host_server at its first use, or start the program again (UpgradeTest).
     /// </summary>
     public class CloudFixture : IDisposable
     {
@@ -41,6 +42,10 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(dir, "packages", "server"));
             File.WriteAllBytes(Path.Combine(dir, "packages", "server", "server-10.zip"), package);
             File.WriteAllText(Path.Combine(dir, "packages", "server", "server-8.zip"), "package V2.0.8");
+            Directory.CreateDirectory(Path.Combine(dir, "packages", "pda"));
+            File.WriteAllText(Path.Combine(dir, "packages", "pda", "pda-3.apk"), "package pda V1.0.3");
+            Directory.CreateDirectory(Path.Combine(dir, "packages", "tv"));
+            File.WriteAllText(Path.Combine(dir, "packages", "tv", "tv-5.apk"), "package tv V1.0.5");
             JObject data = new JObject
             {
                 ["agents"] = new JArray(new JObject
@@ -51,13 +56,12 @@ namespace Tests
                 ["commands"] = new JArray(),
                 ["versions"] = new JArray(
                     new JObject { ["type"] = 2, ["softType"] = "server", ["name"] = "服务端", ["version"] = 10, ["versionText"] = "V2.0.10", ["path"] = "server-10.zip", ["remark"] = "修复" },
-                    new JObject { ["type"] = 2, ["softType"] = "server", ["name"] = "服务端", ["version"] = 8, ["versionText"] = "V2.0.8", ["path"] = "server-8.zip", ["remark"] = "旧版" })
+                    new JObject { ["type"] = 2, ["softType"] = "server", ["name"] = "服务端", ["version"] = 8, ["versionText"] = "V2.0.8", ["path"] = "server-8.zip", ["remark"] = "旧版" },
+                    new JObject { ["type"] = 1, ["softType"] = "pda", ["name"] = "点菜宝", ["version"] = 3, ["versionText"] = "V1.0.3", ["path"] = "pda-3.apk", ["remark"] = "点菜宝新版" },
+                    new JObject { ["type"] = 1, ["softType"] = "tv", ["name"] = "电视屏", ["version"] = 5, ["versionText"] = "V1.0.5", ["path"] = "tv-5.apk", ["remark"] = "电视屏新版" })
             };
             File.WriteAllText(Path.Combine(dir, "cloud-data.json"), data.ToString(), Encoding.UTF8);
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ProgramHost.freePort();
             server = CloudHttpServer.start(port, Path.Combine(dir, "cloud-data.json"));
             using (new ProgramHost(true))
             {

@@ -25,40 +25,6 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The running program with MiteDex saved and applied as its plugin, pointed at a POS stand-in.
-    /// </summary>
-    public class FormsFixture : IDisposable
-    {
-        public readonly ProgramHost program;
-        public readonly PosHttpServer pos;
-
-        public FormsFixture()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            pos = PosHttpServer.start(port);
-            program = new ProgramHost(true);
-            program.domain.SetData("pos", "http://127.0.0.1:" + port);
-            program.run(() =>
-            {
-                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("pos"), dbUser = "1001", dbPwd = "123456" });
-                DbConfigService.resetDbConfig(out string error);
-                PluginBaseService.resetInstances();
-                AppDomain.CurrentDomain.SetData("r", error);
-            });
-            Assert.Equal("", program.domain.GetData("r"));
-        }
-
-        public void Dispose()
-        {
-            program.Dispose();
-            pos.stop();
-        }
-    }
-
-    /// <summary>
     /// The KDS plugin, which only GalveVo has (on SQL Server): hands out the orders a test gives it and
     /// keeps what modifyOrder was sent. Planted in KdsOrderOptionService, which keeps it while MiteDex
     /// has no KDS interface to replace it.
@@ -88,11 +54,11 @@ namespace Tests
         }
     }
 
-    public class FormsTest : IClassFixture<FormsFixture>
+    public class FormsTest : IClassFixture<MiteDexProgram>
     {
         private readonly ProgramHost program;
 
-        public FormsTest(FormsFixture forms)
+        public FormsTest(MiteDexProgram forms)
         {
             program = forms.program;
         }

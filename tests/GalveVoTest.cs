@@ -15,10 +15,7 @@ namespace Tests
     {
         private static ConfigBO deadServer()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ProgramHost.freePort();
             // The data source goes into the connection string as it is: a short connect timeout
             // rides along, since SqlClient keeps retrying a refused port until the timeout.
             return new ConfigBO { dataSource = "127.0.0.1," + port + ";Connect Timeout=2", dbName = "pos", userId = "sa", usePwd = "pwd" };

@@ -27,10 +27,7 @@ namespace Tests
 
         public PosFixture()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ProgramHost.freePort();
             server = PosHttpServer.start(port);
             // A token from an earlier POS would be kept and refused by this one.
             ConstantUrl.accessToken = "";

@@ -27,7 +27,7 @@ namespace Tests
 
         public PluginFixture()
         {
-            int port = PluginTest.freePort();
+            int port = ProgramHost.freePort();
             pos = PosHttpServer.start(port);
             posUrl = "http://127.0.0.1:" + port;
             program = new ProgramHost(true);
@@ -52,15 +52,6 @@ namespace Tests
         public PluginTest(PluginFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        public static int freePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         /// <summary>
@@ -126,7 +117,7 @@ namespace Tests
         [Fact]
         public void miteDexTestFailsWithThePluginsMessageWhereNothingAnswers()
         {
-            string seen = settings(new[] { "MiteDex", "http://127.0.0.1:" + freePort(), "1001", "123456", "" }, "btnTest");
+            string seen = settings(new[] { "MiteDex", "http://127.0.0.1:" + ProgramHost.freePort(), "1001", "123456", "" }, "btnTest");
             Assert.Contains("error:服务器访问异常:", seen);
             Assert.DoesNotContain("success:", seen);
         }
@@ -134,14 +125,8 @@ namespace Tests
         [Fact]
         public void galveVoTestReachesGalveVoWhileMiteDexIsLoaded()
         {
-            fixture.program.domain.SetData("posUrl", fixture.posUrl);
-            fixture.program.run(() =>
-            {
-                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("posUrl"), dbUser = "1001", dbPwd = "123456" });
-                string error;
-                DbConfigService.resetDbConfig(out error);
-            });
-            string seen = settings(new[] { "GalveVo", "127.0.0.1," + freePort() + ";Connect Timeout=2", "sa", "pwd", "pos" }, "btnTest");
+            fixture.program.useMiteDex(fixture.posUrl);
+            string seen = settings(new[] { "GalveVo", "127.0.0.1," + ProgramHost.freePort() + ";Connect Timeout=2", "sa", "pwd", "pos" }, "btnTest");
             Assert.StartsWith("插件版本：V1.0.3", seen);
             Assert.Contains("error:连接数据库失败：", seen);
         }

@@ -3,7 +3,12 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+using System.Net;
+using EscortService.escort.service.model.pda;
+using EscortService.escort.service.pda.plugin;
+using EscortService.escort.service.system;
 using MySqlConnector;
+using PosServer;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -88,6 +93,32 @@ namespace Tests
             AppDomain.Unload(domain);
         }
 
+        /// <summary>
+        /// Saves MiteDex as the plugin, at the POS stand-in on posUrl with employee 1001, and applies
+        /// it inside the program as the settings form does.
+        /// </summary>
+        public void useMiteDex(string posUrl)
+        {
+            domain.SetData("pos", posUrl);
+            run(() =>
+            {
+                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("pos"), dbUser = "1001", dbPwd = "123456" });
+                DbConfigService.resetDbConfig(out string error);
+                PluginBaseService.resetInstances();
+                AppDomain.CurrentDomain.SetData("r", error);
+            });
+            Assert.Equal("", domain.GetData("r"));
+        }
+
+        public static int freePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public static object sql(string database, string text)
         {
             using (MySqlConnection connection = new MySqlConnection(DB + database))
@@ -122,6 +153,32 @@ namespace Tests
                 Thread.Sleep(100);
             }
             Assert.True(done(), "timed out waiting for " + what);
+        }
+    }
+
+    /// <summary>
+    /// The running program (on an empty database) with MiteDex saved and applied as its plugin,
+    /// pointed at a POS stand-in.
+    /// </summary>
+    public class MiteDexProgram : IDisposable
+    {
+        public readonly ProgramHost program;
+        public readonly PosHttpServer pos;
+        public readonly string posUrl;
+
+        public MiteDexProgram()
+        {
+            int port = ProgramHost.freePort();
+            pos = PosHttpServer.start(port);
+            posUrl = "http://127.0.0.1:" + port;
+            program = new ProgramHost(true);
+            program.useMiteDex(posUrl);
+        }
+
+        public void Dispose()
+        {
+            program.Dispose();
+            pos.stop();
         }
     }
 }

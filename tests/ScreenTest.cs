@@ -132,21 +132,15 @@ namespace Tests
         [Fact]
         public void menuPageListsThePluginsDishesAndSavesAndShowsTheirLimits()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ProgramHost.freePort();
             PosHttpServer pos = PosHttpServer.start(port);
             try
             {
                 using (ProgramHost program = new ProgramHost(true))
                 {
-                    program.domain.SetData("pos", "http://127.0.0.1:" + port);
+                    program.useMiteDex("http://127.0.0.1:" + port);
                     program.run(() =>
                     {
-                        ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)data("pos"), dbUser = "1001", dbPwd = "123456" });
-                        DbConfigService.resetDbConfig(out string error);
-                        PluginBaseService.resetInstances();
                         ProgramHost.onUi(() =>
                         {
                             answerDialogs();

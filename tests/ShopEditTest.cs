@@ -48,7 +48,7 @@ namespace Tests
         [Fact]
         public void registerAndRestoreShowTheLicenceRefusalAndSaveNoShop()
         {
-            int port = PluginTest.freePort();
+            int port = ProgramHost.freePort();
             CloudHttpServer cloud = CloudHttpServer.start(port);
             try
             {

@@ -26,36 +26,12 @@ namespace Tests
     /// The running program with MiteDex saved and applied as its plugin, pointed at a POS stand-in,
     /// and one order pad (PDA-1) enrolled.
     /// </summary>
-    public class WebFixture : IDisposable
+    public class WebFixture : MiteDexProgram
     {
-        public readonly ProgramHost program;
-        public readonly PosHttpServer pos;
-
         public WebFixture()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            pos = PosHttpServer.start(port);
-            program = new ProgramHost(true);
-            program.domain.SetData("pos", "http://127.0.0.1:" + port);
-            program.run(() =>
-            {
-                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("pos"), dbUser = "1001", dbPwd = "123456" });
-                DbConfigService.resetDbConfig(out string error);
-                PluginBaseService.resetInstances();
-                AppDomain.CurrentDomain.SetData("r", error);
-            });
-            Assert.Equal("", program.domain.GetData("r"));
             // As a licensed enrolment leaves it (DeviceService.saveOrUpdate of a new PdaDevice).
             ProgramHost.sql("escort_server", "insert into pda_device(code, remember_me, enable) values('PDA-1', 0, 0)");
-        }
-
-        public void Dispose()
-        {
-            program.Dispose();
-            pos.stop();
         }
     }
 
