@@ -16,6 +16,7 @@ if [ ! -d "$DATA/mysql" ]; then
   mkdir -p "$DATA"
   mariadb-install-db --user=root --datadir="$DATA" --skip-test-db >/dev/null
 fi
+rm -f "$DATA/mysqld.sock"
 mariadbd --user=root --datadir="$DATA" --port=$PORT --bind-address=127.0.0.1 --skip-name-resolve \
   --socket="$DATA/mysqld.sock" --pid-file="$DATA/mysqld.pid" --log-error="$DATA/error.log" >/dev/null 2>&1 &
 for _ in $(seq 60); do
