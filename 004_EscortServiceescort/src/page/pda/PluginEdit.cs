@@ -101,29 +101,21 @@ namespace EscortService.escort.page.pda
             }
         }
 
-        private Sunny.UI.UITextBox addField(string label, string name, int top)
-        {
-            this.Controls.Add(new Sunny.UI.UILabel() { Text = label, Location = new Point(60, top + 3), Size = new Size(100, 23) });
-            Sunny.UI.UITextBox box = new Sunny.UI.UITextBox() { Name = name, Location = new Point(170, top), Size = new Size(260, 29) };
-            this.Controls.Add(box);
-            return box;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.lblVersion = new Sunny.UI.UILabel() { Name = "lblVersion", Location = new Point(60, 40), Size = new Size(370, 23) };
+            this.lblVersion = new Sunny.UI.UILabel() { Name = "lblVersion", Location = new Point(70, 40), Size = new Size(355, 23) };
             this.Controls.Add(this.lblVersion);
-            this.Controls.Add(new Sunny.UI.UILabel() { Text = "收银插件", Location = new Point(60, 83), Size = new Size(100, 23) });
-            this.comboPlugin = new Sunny.UI.UIComboBox() { Name = "comboPlugin", Location = new Point(170, 80), Size = new Size(260, 29), DisplayMember = "name" };
+            this.Controls.Add(new Sunny.UI.UILabel() { Text = "收银插件", Location = new Point(70, 83), Size = new Size(90, 23) });
+            this.comboPlugin = new Sunny.UI.UIComboBox() { Name = "comboPlugin", Location = new Point(165, 80), Size = new Size(260, 29), DisplayMember = "name" };
             this.comboPlugin.Items.AddRange(PosPluginType.toList().ToArray());
             this.comboPlugin.SelectedIndex = 0;
             this.Controls.Add(this.comboPlugin);
-            this.editHost = addField("地 址", "editHost", 125);
-            this.editPort = addField("端 口", "editPort", 170);
-            this.editName = addField("数据库", "editName", 215);
-            this.editUser = addField("用户名", "editUser", 260);
-            this.editPwd = addField("密 码", "editPwd", 305);
+            this.editHost = EditField.add(this, "地 址", "editHost", 70, 125, 260);
+            this.editPort = EditField.add(this, "端 口", "editPort", 70, 170, 260);
+            this.editName = EditField.add(this, "数据库", "editName", 70, 215, 260);
+            this.editUser = EditField.add(this, "用户名", "editUser", 70, 260, 260);
+            this.editPwd = EditField.add(this, "密 码", "editPwd", 70, 305, 260);
             this.btnTest = new Sunny.UI.UIButton() { Name = "btnTest", Text = "测试", Location = new Point(20, 12), Size = new Size(100, 35) };
             this.pnlBtm.Controls.Add(this.btnTest);
             this.ClientSize = new Size(500, 420);

@@ -116,17 +116,9 @@ namespace EscortService.escort.page.system
             }
         }
 
-        private Sunny.UI.UITextBox addField(string label, string name, int left, int top)
-        {
-            this.Controls.Add(new Sunny.UI.UILabel() { Text = label, Location = new Point(left, top + 3), Size = new Size(90, 23) });
-            Sunny.UI.UITextBox box = new Sunny.UI.UITextBox() { Name = name, Location = new Point(left + 95, top), Size = new Size(170, 29) };
-            this.Controls.Add(box);
-            return box;
-        }
-
         private void addModule(string label, string code, int left, int top)
         {
-            Sunny.UI.UITextBox box = addField(label, code, left, top);
+            Sunny.UI.UITextBox box = EditField.add(this, label, code, left, top, 170);
             box.Type = Sunny.UI.UITextBox.UIEditType.Integer;
             editModules[code] = box;
         }
@@ -134,14 +126,14 @@ namespace EscortService.escort.page.system
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.editAgentCode = addField("服务商账号", "editAgentCode", 30, 40);
-            this.editAgentPwd = addField("密 码", "editAgentPwd", 310, 40);
+            this.editAgentCode = EditField.add(this, "服务商账号", "editAgentCode", 30, 40, 170);
+            this.editAgentPwd = EditField.add(this, "密 码", "editAgentPwd", 310, 40, 170);
             this.btnLogin = new Sunny.UI.UIButton() { Name = "btnLogin", Text = "登录", Location = new Point(480, 80), Size = new Size(95, 35) };
             this.Controls.Add(this.btnLogin);
-            this.editName = addField("门店名称", "editName", 30, 130);
-            this.editContact = addField("联系人", "editContact", 310, 130);
-            this.editPhone = addField("联系电话", "editPhone", 30, 175);
-            this.editAddress = addField("门店地址", "editAddress", 310, 175);
+            this.editName = EditField.add(this, "门店名称", "editName", 30, 130, 170);
+            this.editContact = EditField.add(this, "联系人", "editContact", 310, 130, 170);
+            this.editPhone = EditField.add(this, "联系电话", "editPhone", 30, 175, 170);
+            this.editAddress = EditField.add(this, "门店地址", "editAddress", 310, 175, 170);
             addModule("PDA点数", ModuleType.PDA, 30, 220);
             addModule("PAD点数", ModuleType.PAD, 310, 220);
             addModule("KS点数", ModuleType.KS, 30, 265);

@@ -57,26 +57,18 @@ namespace EscortService.escort.page.system
             }
         }
 
-        private Sunny.UI.UITextBox addField(string label, int top)
-        {
-            this.Controls.Add(new Sunny.UI.UILabel() { Text = label, Location = new Point(60, top + 3), Size = new Size(100, 23) });
-            Sunny.UI.UITextBox box = new Sunny.UI.UITextBox() { Location = new Point(170, top), Size = new Size(260, 29) };
-            this.Controls.Add(box);
-            return box;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.Controls.Add(new Sunny.UI.UILabel() { Text = "软件类型", Location = new Point(60, 43), Size = new Size(100, 23) });
-            this.comboType = new Sunny.UI.UIComboBox() { Location = new Point(170, 40), Size = new Size(260, 29), DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "name" };
+            this.Controls.Add(new Sunny.UI.UILabel() { Text = "软件类型", Location = new Point(70, 43), Size = new Size(90, 23) });
+            this.comboType = new Sunny.UI.UIComboBox() { Location = new Point(165, 40), Size = new Size(260, 29), DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "name" };
             this.comboType.Items.AddRange(SoftType.upgradeList().ToArray());
             this.Controls.Add(this.comboType);
-            this.editName = addField("软件名称", 85);
-            this.editCode = addField("版本编码", 130);
-            this.editVersion = addField("版本号", 175);
-            this.editFilePath = addField("文件路径", 220);
-            this.editRemark = addField("备 注", 265);
+            this.editName = EditField.add(this, "软件名称", "editName", 70, 85, 260);
+            this.editCode = EditField.add(this, "版本编码", "editCode", 70, 130, 260);
+            this.editVersion = EditField.add(this, "版本号", "editVersion", 70, 175, 260);
+            this.editFilePath = EditField.add(this, "文件路径", "editFilePath", 70, 220, 260);
+            this.editRemark = EditField.add(this, "备 注", "editRemark", 70, 265, 260);
             this.editRemark.Multiline = true;
             this.editRemark.Size = new Size(260, 60);
             this.ClientSize = new Size(500, 400);
