@@ -83,9 +83,22 @@ namespace Tests
         public void checkVersionAnswersPdaVersion()
         {
             Assert.Equal((501, "版本数据为空"), failure(post("/pda/checkVersion", new { device = DEVICE })));
-            scalar("insert into sys_version(type, code, name, version, remark, filePath) values('pda', '12', '点菜宝', '1.2', '修复下单', 'http://127.0.0.1/pda-12.apk')");
+            // As 软件版本's 检查更新 leaves a PDA version: its row, and its package under soft-upgrade/.
+            Directory.CreateDirectory("soft-upgrade/pda");
+            File.WriteAllText("soft-upgrade/pda/pda-12.apk", "package pda 12");
+            scalar("insert into sys_version(type, code, name, version, remark, filePath) values('pda', '12', '点菜宝', '1.2', '修复下单', 'soft-upgrade/pda/pda-12.apk')");
             JObject version = (JObject)post("/pda/checkVersion", new { device = DEVICE })["data"];
-            Assert.Equal((12, "修复下单", "http://127.0.0.1/pda-12.apk"), ((int)version["versionCode"], (string)version["remark"], (string)version["downLoadUrl"]));
+            Assert.Equal((12, "修复下单", "soft-upgrade/pda/pda-12.apk"), ((int)version["versionCode"], (string)version["remark"], (string)version["downLoadUrl"]));
+            string site = "http://127.0.0.1:" + ProgramHost.PORT + "/";
+            using (WebClient client = new WebClient())
+            {
+                Assert.Equal("package pda 12", client.DownloadString(site + (string)version["downLoadUrl"]));
+                foreach (string outside in new[] { "EscortService.exe.config", "soft-upgrade/%2e%2e/EscortService.exe.config", "soft-upgrade/pda/none.apk" })
+                {
+                    WebException refused = Assert.Throws<WebException>(() => client.DownloadString(site + outside));
+                    Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)refused.Response).StatusCode);
+                }
+            }
         }
 
         [Fact]

@@ -14,7 +14,8 @@ namespace EscortService.escort.common.web
     /// <summary>
     /// Serves the order pads (POST /pda/{name}) and kitchen screens (POST /kds/{name}): the body is
     /// the handler's JSON and the answer its BaseResponse as JSON. The screens also connect to /ws,
-    /// where MessageService pushes its messages.
+    /// where MessageService pushes its messages. GET /soft-upgrade/... answers the packages that
+    /// OnlineVersionService saved there, which /pda/checkVersion points the order pads to.
     /// </summary>
     public class WebServer
     {
@@ -64,6 +65,21 @@ namespace EscortService.escort.common.web
                 }
                 byte[] content = Encoding.UTF8.GetBytes(ConvertUtil.toString(response));
                 e.Response.ContentType = "application/json; charset=utf-8";
+                e.Response.ContentLength64 = content.Length;
+                e.Response.Close(content, true);
+            };
+            server.OnGet += (sender, e) =>
+            {
+                string root = Path.GetFullPath("soft-upgrade") + Path.DirectorySeparatorChar;
+                string file = Path.GetFullPath(Uri.UnescapeDataString(e.Request.Url.AbsolutePath).TrimStart('/'));
+                if (!file.StartsWith(root) || !File.Exists(file))
+                {
+                    e.Response.StatusCode = 404;
+                    e.Response.Close();
+                    return;
+                }
+                byte[] content = File.ReadAllBytes(file);
+                e.Response.ContentType = "application/octet-stream";
                 e.Response.ContentLength64 = content.Length;
                 e.Response.Close(content, true);
             };
