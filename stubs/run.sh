@@ -1,11 +1,13 @@
 #!/usr/bin/env bash
 # The README's start command: starts the program here with the stand-ins it needs - MariaDB
-# (stubs/mariadb.sh), the POS stand-in on 127.0.0.1:8090 and the cloud stand-in on 127.0.0.1:8082,
-# whose address goes into the sys_config setting host_server - and AutoUpgrade.exe beside the program.
+# (stubs/mariadb.sh), the POS stand-in on 127.0.0.1:8090 (MiteDex), the SQL Server stand-in on
+# 127.0.0.1:1433 (GalveVo, stubs/sqlserver.sh) and the cloud stand-in on 127.0.0.1:8082, whose address
+# goes into the sys_config setting host_server - and AutoUpgrade.exe beside the program.
 # Runs EscortService.exe under Xvfb where there is no display.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash stubs/mariadb.sh
+bash stubs/sqlserver.sh
 dotnet build Program.sln -v q -nologo
 bin=004_EscortServiceescort/bin/Debug/net48
 cp stubs/AutoUpgrade/bin/Debug/net48/AutoUpgrade.exe "$bin/"

@@ -24,36 +24,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// The KDS plugin, which only GalveVo has (on SQL Server): hands out the orders a test gives it and
-    /// keeps what modifyOrder was sent. Planted in KdsOrderOptionService, which keeps it while MiteDex
-    /// has no KDS interface to replace it.
-    /// </summary>
-    public class KdsPluginSpy : IKdsOrderService
-    {
-        public static List<KdsOrderBO> orders = new List<KdsOrderBO>();
-        public static List<string> sent = new List<string>();
-
-        /// <summary>Null leaves no KDS service, as a start with MiteDex does.</summary>
-        public static void plant(IKdsOrderService service)
-        {
-            typeof(KdsOrderOptionService).GetField("service", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, service);
-        }
-
-        public List<KdsOrderBO> queryOrders(KdsOrderFilter filter, out string error)
-        {
-            error = "";
-            return orders;
-        }
-
-        public bool modifyOrder(KdsOrderBO orderBO, out string error)
-        {
-            error = "";
-            sent.Add(orderBO.optionType + " " + string.Join(",", orderBO.details.Select(d => d.menuName)));
-            return true;
-        }
-    }
-
     public class FormsTest : IClassFixture<MiteDexProgram>
     {
         private readonly ProgramHost program;
@@ -66,7 +36,7 @@ namespace Tests
         // The helpers below run inside the program's domain.
 
         /// <summary>Answers every dialog with yes and keeps "kind:text;" of each in "said".</summary>
-        private static void listen()
+        internal static void listen()
         {
             AppDomain.CurrentDomain.SetData("said", "");
             UIMessageBox.Answer = (kind, text) =>
@@ -76,18 +46,18 @@ namespace Tests
             };
         }
 
-        private static Control find(Control parent, string name)
+        internal static Control find(Control parent, string name)
         {
             return parent.Controls.Find(name, true)[0];
         }
 
-        private static void click(string button)
+        internal static void click(string button)
         {
             ProgramHost.onUi(() => ((UIButton)find(Application.OpenForms[0], button)).PerformClick());
         }
 
         /// <summary>Clicks, then double-clicks when asked, the grid row whose column holds value.</summary>
-        private static void clickRow(string page, string column, string value, bool twice)
+        internal static void clickRow(string page, string column, string value, bool twice)
         {
             ProgramHost.onUi(() =>
             {
@@ -97,19 +67,6 @@ namespace Tests
                 string handler = twice ? "OnCellDoubleClick" : "OnCellClick";
                 typeof(DataGridView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, row.Index) });
             });
-        }
-
-        private static KdsOrderBO order()
-        {
-            return new KdsOrderBO
-            {
-                orderId = "SO2405180012", tableId = "A03", tableName = "大厅3号", dishTime = "2024-05-18 12:00:00", describe = "",
-                details = new List<KdsDetailBO>
-                {
-                    new KdsDetailBO { detailId = "I12-1", menuId = "0102", menuName = "鲈鱼", categoryId = "01" },
-                    new KdsDetailBO { detailId = "I12-2", menuId = "0201", menuName = "米饭", categoryId = "02" }
-                }
-            };
         }
 
         [Fact]
@@ -140,60 +97,11 @@ namespace Tests
             program.run(() =>
             {
                 listen();
-                KdsPluginSpy.plant(null);
                 click("KDS订单");
                 ProgramHost.onUi(() => AppDomain.CurrentDomain.SetData("r", ((DataGridView)find(find(Application.OpenForms[0], "KdsOrderPage"), "dataGridViewDetail")).Rows.Count));
             });
             Assert.Equal("error:实例化对象为空;", program.domain.GetData("said"));
             Assert.Equal(0, program.domain.GetData("r"));
-        }
-
-        [Fact]
-        public void optionFormSendsWholeOrderForWholeOrderButtonsAndTickedDishesOtherwise()
-        {
-            program.run(() =>
-            {
-                listen();
-                KdsPluginSpy.plant(new KdsPluginSpy());
-                KdsPluginSpy.sent.Clear();
-                FormEx.Shown = form =>
-                {
-                    find(form, "layoutPanel").Controls.OfType<CheckBox>().Single(c => c.Text == "米饭").Checked = true;
-                    foreach (string button in new[] { "btnSelectOut", "btnAllOut", "btnCook" })
-                    {
-                        ((UIButton)find(form, button)).PerformClick();
-                    }
-                };
-                ProgramHost.onUi(() =>
-                {
-                    using (KdsOptionForm form = new KdsOptionForm(order()))
-                    {
-                        form.ShowDialogWithMask();
-                    }
-                });
-                AppDomain.CurrentDomain.SetData("r", string.Join("|", KdsPluginSpy.sent));
-            });
-            Assert.Equal("option-tag 米饭|option-all-tag 鲈鱼,米饭|option-all-rush0 鲈鱼,米饭", program.domain.GetData("r"));
-            Assert.Equal(string.Concat(Enumerable.Repeat("success:操作成功;", 3)), program.domain.GetData("said"));
-        }
-
-        [Fact]
-        public void eachTvScreenGetsItsOwnDishesOfAnOrder()
-        {
-            program.run(() =>
-            {
-                KdsPluginSpy.plant(new KdsPluginSpy());
-                KdsPluginSpy.orders = new List<KdsOrderBO> { order() };
-                foreach (string dish in new[] { "01", "02" })
-                {
-                    KdsDevice screen = KdsDeviceService.saveOrModify(new KdsDevice { type = SoftType.TV().code, code = "TV-" + dish });
-                    KdsNotch notch = KdsNotchService.saveOrModify(new KdsNotch { name = "档口" + dish, devices = "[" + screen.id + "]", enable = true });
-                    KdsCategoryService.saveOrModify(new KdsCategory { code = dish, name = "类" + dish, notchId = "" + notch.id, enable = true });
-                }
-                Dictionary<string, List<KdsOrderBO>> screens = KdsTvOrderService.checkDataChange(out string error);
-                AppDomain.CurrentDomain.SetData("r", error + "|" + string.Join(";", screens.Select(s => s.Key + ":" + string.Join(",", s.Value.SelectMany(o => o.details).Select(d => d.menuName)))));
-            });
-            Assert.Equal("|TV-01:鲈鱼;TV-02:米饭", program.domain.GetData("r"));
         }
 
         [Fact]

@@ -15,10 +15,7 @@ namespace Tests
     {
         private static ConfigBO deadServer()
         {
-            int port = ProgramHost.freePort();
-            // The data source goes into the connection string as it is: a short connect timeout
-            // rides along, since SqlClient keeps retrying a refused port until the timeout.
-            return new ConfigBO { dataSource = "127.0.0.1," + port + ";Connect Timeout=2", dbName = "pos", userId = "sa", usePwd = "pwd" };
+            return new ConfigBO { dataSource = "127.0.0.1," + ProgramHost.freePort(), dbName = "pos", userId = "sa", usePwd = "123456" };
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace Tests
         /// "plugin" (code, address, user, password, database) and clicks the buttons named in
         /// "clicks". Leaves the version line and each dialog as "kind:text" in "r", one a line.
         /// </summary>
-        private static void useSettingsForm()
+        internal static void useSettingsForm()
         {
             string[] plugin = (string[])AppDomain.CurrentDomain.GetData("plugin");
             string[] clicks = (string[])AppDomain.CurrentDomain.GetData("clicks");
@@ -126,7 +126,7 @@ namespace Tests
         public void galveVoTestReachesGalveVoWhileMiteDexIsLoaded()
         {
             fixture.program.useMiteDex(fixture.posUrl);
-            string seen = settings(new[] { "GalveVo", "127.0.0.1," + ProgramHost.freePort() + ";Connect Timeout=2", "sa", "pwd", "pos" }, "btnTest");
+            string seen = settings(new[] { "GalveVo", "127.0.0.1," + ProgramHost.freePort(), "sa", "pwd", "pos" }, "btnTest");
             Assert.StartsWith("插件版本：V1.0.3", seen);
             Assert.Contains("error:连接数据库失败：", seen);
         }

@@ -8,6 +8,7 @@ using EscortService.escort.service.model.pda;
 using EscortService.escort.service.pda.plugin;
 using EscortService.escort.service.system;
 using MySqlConnector;
+using Npgsql;
 using PosServer;
 using Xunit;
 
@@ -99,15 +100,43 @@ namespace Tests
         /// </summary>
         public void useMiteDex(string posUrl)
         {
-            domain.SetData("pos", posUrl);
+            usePlugin("MiteDex", posUrl, "1001", "123456", null);
+        }
+
+        /// <summary>
+        /// Saves GalveVo as the plugin, on the SQL Server stand-in's database pos (stubs/sqlserver.sh),
+        /// and applies it inside the program as the settings form does.
+        /// </summary>
+        public void useGalveVo()
+        {
+            usePlugin("GalveVo", "127.0.0.1", "sa", "123456", "pos");
+        }
+
+        private void usePlugin(params string[] plugin)
+        {
+            domain.SetData("plugin", plugin);
             run(() =>
             {
-                ConfigService.savePlugin(new PdaPlugin { pluginCode = "MiteDex", dbHost = (string)AppDomain.CurrentDomain.GetData("pos"), dbUser = "1001", dbPwd = "123456" });
+                string[] p = (string[])AppDomain.CurrentDomain.GetData("plugin");
+                ConfigService.savePlugin(new PdaPlugin { pluginCode = p[0], dbHost = p[1], dbUser = p[2], dbPwd = p[3], dbName = p[4] });
                 DbConfigService.resetDbConfig(out string error);
                 PluginBaseService.resetInstances();
                 AppDomain.CurrentDomain.SetData("r", error);
             });
             Assert.Equal("", domain.GetData("r"));
+        }
+
+        /// <summary>One value from the SQL Server stand-in's database pos.</summary>
+        public static object pos(string text)
+        {
+            using (NpgsqlConnection connection = new NpgsqlConnection("Host=127.0.0.1;Port=1433;Database=pos;Username=sa;Password=123456"))
+            {
+                connection.Open();
+                using (NpgsqlCommand command = new NpgsqlCommand(text, connection))
+                {
+                    return command.ExecuteScalar();
+                }
+            }
         }
 
         public static int freePort()
@@ -180,5 +209,38 @@ namespace Tests
             program.Dispose();
             pos.stop();
         }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>
+    /// The running program (on an empty database) with GalveVo saved and applied as its plugin, on the
+    /// SQL Server stand-in's seed rows, and one order pad (PDA-G) enrolled. One serves the whole run:
+    /// Mono crashes in Npgsql when a second program domain connects after the first was unloaded.
+    /// </summary>
+    public class GalveVoProgram : IDisposable
+    {
+        public readonly ProgramHost program;
+
+        public GalveVoProgram()
+        {
+            program = new ProgramHost(true);
+            program.useGalveVo();
+            ProgramHost.sql("escort_server", "insert into pda_device(code, remember_me, enable) values('PDA-G', 0, 0)");
+        }
+
+        public void Dispose()
+        {
+            program.Dispose();
+        }
+    }
+}
+
+namespace Tests
+{
+    [CollectionDefinition("GalveVo")]
+    public class GalveVoCollection : ICollectionFixture<GalveVoProgram>
+    {
     }
 }

@@ -45,7 +45,7 @@ namespace Tests
             this.web = web;
         }
 
-        private static JObject post(string path, object request)
+        internal static JObject post(string path, object request)
         {
             using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
             {
@@ -53,7 +53,7 @@ namespace Tests
             }
         }
 
-        private static (int, string) failure(JObject answer)
+        internal static (int, string) failure(JObject answer)
         {
             return ((int)answer["code"], (string)answer["msg"]);
         }
@@ -212,30 +212,12 @@ namespace Tests
             Assert.Equal((501, "实例化对象为空"), failure(post("/kds/orderQuery", new { device = "KDS-1", waiter = new { waiterCode = "1001" } })));
         }
 
-        private static bool screenConnected()
-        {
-            object sessions = typeof(MessageService).GetField("sessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            return sessions != null && ((WebSocketSessionManager)sessions).Count > 0;
-        }
-
         [Fact]
-        public void orderOptionAnswersThatPluginLacksKdsInterfaceAndScreenHearsTvSound()
+        public void orderOptionAnswersThatPluginLacksKdsInterface()
         {
-            string heard = null;
-            using (ManualResetEventSlim received = new ManualResetEventSlim())
-            using (WebSocket screen = new WebSocket("ws://127.0.0.1:" + ProgramHost.PORT + "/ws"))
-            {
-                screen.OnMessage += (sender, e) => { heard = heard ?? e.Data; received.Set(); };
-                screen.Connect();
-                ProgramHost.waitFor(() => (bool)web.program.get(() => AppDomain.CurrentDomain.SetData("r", screenConnected())), "the screen's session");
-                object option = new { device = "KDS-1", waiter = new { waiterCode = "1001", waiterPwd = "123456" }, body = new { orderId = "SO2405180007", tableId = "A02", tableName = "大厅2号", optionType = PdaOption.OPTION_ALL_RUSH1 } };
-                Assert.Equal((501, "实例化对象为空"), failure(post("/kds/orderOption", option)));
-                // The sound a successful option pushes (KdsBaseService.buildTvSound, then MessageService.distribute).
-                web.program.run(() => KdsBaseService.buildTvSound(new KdsOrderBO { orderId = "SO2405180012", tableId = "A03", tableName = "大厅3号", optionType = PdaOption.OPTION_ALL_RUSH1 }));
-                Assert.True(received.Wait(10000), "no message on /ws");
-            }
-            Assert.Equal("{\"cmd\":\"sound\",\"type\":\"tv\",\"message\":\"【大厅3号】全单加急\"}", heard);
-            Assert.Equal("SO2405180012 A03", scalar("select concat_ws(' ', orderId, tableId) from kds_option_task"));
+            object option = new { device = "KDS-1", waiter = new { waiterCode = "1001", waiterPwd = "123456" }, body = new { orderId = "SO2405180007", tableId = "A02", tableName = "大厅2号", optionType = PdaOption.OPTION_ALL_RUSH1 } };
+            Assert.Equal((501, "实例化对象为空"), failure(post("/kds/orderOption", option)));
+            Assert.Equal(0L, Convert.ToInt64(scalar("select count(*) from kds_option_task")));
         }
 
         [Fact]

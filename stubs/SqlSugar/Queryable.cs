@@ -88,12 +88,8 @@ namespace SqlSugar
             string sql;
             if (take == null)
                 sql = "SELECT " + select + from + order;
-            else if (client.CurrentConnectionConfig.DbType != DbType.SqlServer)
-                sql = "SELECT " + select + from + order + " LIMIT " + take + " OFFSET " + skip;
-            else if (skip == 0)
-                sql = "SELECT TOP " + take + " " + select + from + order;
             else
-                sql = "SELECT " + select + from + (order == "" ? " ORDER BY (SELECT 0)" : order) + " OFFSET " + skip + " ROWS FETCH NEXT " + take + " ROWS ONLY";
+                sql = "SELECT " + select + from + order + " LIMIT " + take + " OFFSET " + skip;
             return client.Ado.SqlQuery<T>(sql, where.parameters);
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the SqlSugar ORM: SqlSugarClient, its Ado (raw SQL, transactions) and Aop (statement
-// log), and the attribute mapping of entities to tables. MySql runs on MySqlConnector, SqlServer on
-// System.Data.SqlClient, PostgreSQL on Npgsql.
+// log), and the attribute mapping of entities to tables. MySql runs on MySqlConnector, PostgreSQL on
+// Npgsql, and SqlServer on the SQL Server stand-in (PostgreSQL from stubs/sqlserver.sh) through Npgsql.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -10,6 +10,7 @@ using System.Dynamic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace SqlSugar
 {
@@ -44,7 +45,8 @@ namespace SqlSugar
         {
             switch (CurrentConnectionConfig.DbType)
             {
-                case DbType.SqlServer: return "[" + name + "]";
+                // The SQL Server stand-in folds unquoted names, as SQL Server ignores their case.
+                case DbType.SqlServer: return name;
                 case DbType.PostgreSQL: return "\"" + name + "\"";
                 default: return "`" + name + "`";
             }
@@ -160,12 +162,30 @@ namespace SqlSugar
                 string cs = client.CurrentConnectionConfig.ConnectionString;
                 switch (client.CurrentConnectionConfig.DbType)
                 {
-                    case DbType.SqlServer: connection = new System.Data.SqlClient.SqlConnection(cs); break;
+                    case DbType.SqlServer: connection = new Npgsql.NpgsqlConnection(postgres(cs)); break;
                     case DbType.PostgreSQL: connection = new Npgsql.NpgsqlConnection(cs); break;
                     default: connection = new MySqlConnector.MySqlConnection(cs); break;
                 }
             }
             if (connection.State != ConnectionState.Open) connection.Open();
+        }
+
+        /// <summary>
+        /// A SqlClient connection string (server as host or host,port; database, login and password)
+        /// in Npgsql's terms, for the SQL Server stand-in on SQL Server's port 1433.
+        /// </summary>
+        private static string postgres(string cs)
+        {
+            System.Data.SqlClient.SqlConnectionStringBuilder sql = new System.Data.SqlClient.SqlConnectionStringBuilder(cs);
+            string[] server = sql.DataSource.Split(',');
+            return new Npgsql.NpgsqlConnectionStringBuilder
+            {
+                Host = server[0].Split('\\')[0],
+                Port = server.Length > 1 ? int.Parse(server[1]) : 1433,
+                Database = sql.InitialCatalog,
+                Username = sql.UserID,
+                Password = sql.Password
+            }.ConnectionString;
         }
 
         private void closeIfAuto()
@@ -177,6 +197,12 @@ namespace SqlSugar
         {
             SugarParameter[] pars = toParameters(parameters);
             client.Aop.OnLogExecuting?.Invoke(sql, pars);
+            bool sqlServer = client.CurrentConnectionConfig.DbType == DbType.SqlServer;
+            if (sqlServer)
+            {
+                // The one T-SQL form the stand-in can't define as a function.
+                sql = Regex.Replace(sql, @"\bConvert\s*\(\s*varchar\s*,\s*([^()]*)\)", "cast($1 as varchar)", RegexOptions.IgnoreCase);
+            }
             open();
             try
             {
@@ -190,6 +216,11 @@ namespace SqlSugar
                         DbParameter dp = cmd.CreateParameter();
                         dp.ParameterName = p.ParameterName;
                         dp.Value = p.Value ?? DBNull.Value;
+                        if (sqlServer && p.Value is string)
+                        {
+                            // Text takes the type its place asks for, as SQL Server converts it.
+                            ((Npgsql.NpgsqlParameter)dp).NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
+                        }
                         cmd.Parameters.Add(dp);
                     }
                     return action(cmd);
@@ -276,22 +307,22 @@ namespace SqlSugar
                 }
                 return result;
             }
-            // Column names match without regard to case; a column the entity lacks is skipped.
+            // Column names match without regard to case, each filling every property mapped to it; a
+            // column the entity lacks is skipped.
             EntityInfo info = Get(type);
-            PropertyInfo[] props = new PropertyInfo[reader.FieldCount];
+            List<PropertyInfo>[] props = new List<PropertyInfo>[reader.FieldCount];
             for (int i = 0; i < reader.FieldCount; i++)
             {
                 string name = reader.GetName(i);
-                ColumnInfo c = info.Columns.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase))
-                    ?? info.All.FirstOrDefault(x => x.IsIgnore && string.Equals(x.Property.Name, name, StringComparison.OrdinalIgnoreCase));
-                props[i] = c?.Property;
+                props[i] = info.Columns.Where(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase))
+                    .Concat(info.All.Where(x => x.IsIgnore && string.Equals(x.Property.Name, name, StringComparison.OrdinalIgnoreCase))).Select(x => x.Property).ToList();
             }
             while (reader.Read())
             {
                 T item = Activator.CreateInstance<T>();
                 for (int i = 0; i < props.Length; i++)
                 {
-                    if (props[i] != null) props[i].SetValue(item, convert(reader.GetValue(i), props[i].PropertyType), null);
+                    foreach (PropertyInfo p in props[i]) p.SetValue(item, convert(reader.GetValue(i), p.PropertyType), null);
                 }
                 result.Add(item);
             }

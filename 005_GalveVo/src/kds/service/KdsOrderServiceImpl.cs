@@ -252,7 +252,7 @@ namespace GalveVo.kds.service
 
                         // Urging adds 1 to HurryMenuNum and holding adds 100, both in the same
                         // column. Example: one hold and two urges leave 102.
-                        bool isUrge = orderBO.optionType.Equals(PdaOption.OPTION_RUSH1);
+                        bool isUrge = orderBO.optionType.Equals(PdaOption.OPTION_RUSH1) || orderBO.optionType.Equals(PdaOption.OPTION_ALL_RUSH1);
                         string type = isUrge ? "催菜" : "叫起";
                         var subNum = isUrge ? 1 : 100;
 

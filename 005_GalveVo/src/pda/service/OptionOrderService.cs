@@ -59,6 +59,7 @@ namespace GalveVo.pda.service
                     {
                         int addNum = CustomSqlService.cancelAddNum(orderId) + 1;
                         cancelFood(user, orderInfo, addNum, out error);
+                        return Assert.isBlank(error);
                     }
                 }
             }
