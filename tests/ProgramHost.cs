@@ -43,6 +43,8 @@ namespace Tests
             thread = new Thread(() => domain.ExecuteAssembly(exe));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            // The connections that this process keeps open to an earlier program on the port are dead.
+            ServicePointManager.FindServicePoint(new Uri("http://127.0.0.1:" + PORT)).CloseConnectionGroup(null);
             waitFor(() => portAnswers(PORT), "the web port");
             // No test reaches the maker's cloud: until a test points it at the cloud stand-in, the
             // cloud address is a port on this machine where nothing listens.
