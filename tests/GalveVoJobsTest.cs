@@ -1,12 +1,15 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using EscortService.escort.common.socket.service;
 using EscortService.escort.service.model.pda;
 using EscortService.escort.service.system;
 using Newtonsoft.Json.Linq;
 using Sunny.UI;
 using WebSocketSharp;
+using WebSocketSharp.Server;
 using Xunit;
 using static Tests.WebTest;
 
@@ -107,7 +110,8 @@ namespace Tests
             bill["details"][1]["optionNum"] = 1;
             Assert.True((bool)pda("cancelOrder", bill));
             Assert.Equal("米饭 1", details(pda("queryOrder", new { tableId = "6" })));
-            Assert.Equal("2 6", ProgramHost.pos("select concat_ws(' ', amount::int, (select quantity::int from menu where id = 102)) from orders where id = 4"));
+            // The fish's stock takes the dish back; the rice stays unlimited (-1).
+            Assert.Equal("2 6 -1", ProgramHost.pos("select concat_ws(' ', amount::int, (select quantity::int from menu where id = 102), (select quantity::int from menu where id = 201)) from orders where id = 4"));
         }
 
         [Fact]
@@ -120,7 +124,7 @@ namespace Tests
             Assert.Equal("宫保鸡丁 3", details(pda("queryOrder", new { tableId = "7" })));
             Assert.Equal(114, ProgramHost.pos("select amount::int from orders where id = 5"));
         }
-    
+
         private static object local(string text)
         {
             return ProgramHost.sql("escort_server", text);
@@ -142,6 +146,12 @@ namespace Tests
             Assert.InRange((int)order["countDown"], 19, 21);
         }
 
+        private static bool screenConnected()
+        {
+            object sessions = typeof(MessageService).GetField("sessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return sessions != null && ((WebSocketSessionManager)sessions).Count > 0;
+        }
+
         [Fact]
         public void orderOptionRushesWholeOrderInPosAndScreensHearIt()
         {
@@ -151,7 +161,7 @@ namespace Tests
             {
                 screen.OnMessage += (sender, e) => { heard = e.Data; received.Set(); };
                 screen.Connect();
-                Thread.Sleep(500);
+                ProgramHost.waitFor(() => (bool)galveVo.program.get(() => AppDomain.CurrentDomain.SetData("r", screenConnected())), "the screen's session");
                 object option = new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "888888" }, body = new { orderId = "2", tableId = "3", tableName = "大厅3号", optionType = "option-all-rush1" } };
                 Assert.Equal(200, (int)post("/kds/orderOption", option)["code"]);
                 Assert.True(received.Wait(10000), "no message on /ws");

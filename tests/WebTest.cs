@@ -3,11 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
-using System.Threading;
-using EscortService.escort.common.socket.service;
-using EscortService.escort.service.kds;
 using EscortService.escort.service.model.pda;
 using EscortService.escort.service.pda.plugin;
 using EscortService.escort.service.system;
@@ -15,9 +11,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PosServer;
 using PosTunnel.constant;
-using PosTunnel.kds.bo;
-using WebSocketSharp;
-using WebSocketSharp.Server;
 using Xunit;
 
 namespace Tests
