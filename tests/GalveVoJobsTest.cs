@@ -84,7 +84,7 @@ namespace Tests
             Assert.Equal((501, "此批次已处理，重单过滤"), failure(post("/pda/dishOrder", request)));
             JToken bill = pda("queryOrder", new { tableId = "4" });
             Assert.Equal((number, "红烧肉 2,茶位 3"), ((string)bill["orderId"], details(bill)));
-            Assert.Equal("C 105 6", ProgramHost.pos("select concat_ws(' ', t.status, o.amount::int, m.quantity::int) from tables t join orders o on o.id = t.orderid join menu m on m.id = 104 where t.id = 4"));
+            Assert.Equal("C 105 6", ProgramHost.pos("select concat_ws(' ', t.status, o.amount::int, m.quantity::int) from tables t join orders o on o.tableid = t.id join menu m on m.id = 104 where t.id = 4"));
         }
 
         [Fact]
