@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Windows.Forms;
 using EscortService.escort.constant;
 using EscortService.escort.service.model.pda;
@@ -104,12 +102,7 @@ namespace Tests
             Assert.Equal("MiteDex", saved.pluginCode);
             Assert.Equal(fixture.posUrl, saved.dbHost);
 
-            string body;
-            using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
-            {
-                body = client.UploadString("http://127.0.0.1:" + ProgramHost.PORT + "/pda/downData", "{\"device\":\"PLUGIN-PDA\",\"tableName\":\"menu\"}");
-            }
-            JObject answer = JObject.Parse(body);
+            JObject answer = WebTest.post("/pda/downData", new { device = "PLUGIN-PDA", tableName = "menu" });
             Assert.Equal(200, (int)answer["code"]);
             Assert.Contains("宫保鸡丁", answer["data"]["data"].ToString());
         }

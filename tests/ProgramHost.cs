@@ -43,8 +43,6 @@ namespace Tests
             thread = new Thread(() => domain.ExecuteAssembly(exe));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            // The connections that this process keeps open to an earlier program on the port are dead.
-            ServicePointManager.FindServicePoint(new Uri("http://127.0.0.1:" + PORT)).CloseConnectionGroup(null);
             waitFor(() => portAnswers(PORT), "the web port");
             // No test reaches the maker's cloud: until a test points it at the cloud stand-in, the
             // cloud address is a port on this machine where nothing listens.
@@ -129,6 +127,20 @@ namespace Tests
         }
 
         /// <summary>One value from the SQL Server stand-in's database pos.</summary>
+        /// <summary>
+        /// A client of the program's web port that opens a connection for each request: the server
+        /// may drop a kept connection between requests, and Mono resends no POST on it.
+        /// </summary>
+        public class PortClient : WebClient
+        {
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(address);
+                request.KeepAlive = false;
+                return request;
+            }
+        }
+
         public static object pos(string text)
         {
             using (NpgsqlConnection connection = new NpgsqlConnection("Host=127.0.0.1;Port=1433;Database=pos;Username=sa;Password=123456"))

@@ -40,7 +40,7 @@ namespace Tests
 
         internal static JObject post(string path, object request)
         {
-            using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+            using (WebClient client = new ProgramHost.PortClient { Encoding = Encoding.UTF8 })
             {
                 return JObject.Parse(client.UploadString("http://127.0.0.1:" + ProgramHost.PORT + path, JsonConvert.SerializeObject(request)));
             }
@@ -83,7 +83,7 @@ namespace Tests
             JObject version = (JObject)post("/pda/checkVersion", new { device = DEVICE })["data"];
             Assert.Equal((12, "修复下单", "soft-upgrade/pda/pda-12.apk"), ((int)version["versionCode"], (string)version["remark"], (string)version["downLoadUrl"]));
             string site = "http://127.0.0.1:" + ProgramHost.PORT + "/";
-            using (WebClient client = new WebClient())
+            using (WebClient client = new ProgramHost.PortClient())
             {
                 Assert.Equal("package pda 12", client.DownloadString(site + (string)version["downLoadUrl"]));
                 foreach (string outside in new[] { "EscortService.exe.config", "soft-upgrade/%2e%2e/EscortService.exe.config", "soft-upgrade/pda/none.apk" })
