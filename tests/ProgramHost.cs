@@ -126,7 +126,6 @@ namespace Tests
             Assert.Equal("", domain.GetData("r"));
         }
 
-        /// <summary>One value from the SQL Server stand-in's database pos.</summary>
         /// <summary>
         /// A client of the program's web port that opens a connection for each request: the server
         /// may drop a kept connection between requests, and Mono resends no POST on it.
@@ -141,6 +140,7 @@ namespace Tests
             }
         }
 
+        /// <summary>One value from the SQL Server stand-in's database pos.</summary>
         public static object pos(string text)
         {
             using (NpgsqlConnection connection = new NpgsqlConnection("Host=127.0.0.1;Port=1433;Database=pos;Username=sa;Password=123456"))
