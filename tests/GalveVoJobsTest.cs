@@ -228,17 +228,23 @@ namespace Tests
         }
 
         [Fact]
-        public void orderPageListsPosOrdersAndItsFormAsksPosWhichWantsAWaiter()
+        public void orderPageListsPosOrdersAndItsFormServesADishAsTheWaiterTypedIn()
         {
             program.run(() =>
             {
                 FormsTest.listen();
+                FormsTest.click("KDS订单");
+                ProgramHost.onUi(() =>
+                {
+                    Control page = FormsTest.find(Application.OpenForms[0], "KdsOrderPage");
+                    FormsTest.find(page, "textCode").Text = "1001";
+                    FormsTest.find(page, "textPwd").Text = "123456";
+                });
                 FormEx.Shown = form =>
                 {
                     FormsTest.find(form, "layoutPanel").Controls.OfType<CheckBox>().Single(c => c.Text == "米饭").Checked = true;
                     ((UIButton)FormsTest.find(form, "btnSelectOut")).PerformClick();
                 };
-                FormsTest.click("KDS订单");
                 FormsTest.clickRow("KdsOrderPage", "orderId", "6", true);
                 ProgramHost.onUi(() =>
                 {
@@ -247,9 +253,8 @@ namespace Tests
                 });
             });
             Assert.Equal("1 大厅2号,2 大厅3号,4 大厅6号", program.domain.GetData("r"));
-            // The desktop signs no waiter in, and GalveVo checks the waiter of every option first.
-            Assert.Equal("error:服务员信息不存在;", program.domain.GetData("said"));
-            Assert.Equal(0, ProgramHost.pos("select outtag from detail where id = 9"));
+            Assert.Equal("success:操作成功;", program.domain.GetData("said"));
+            Assert.Equal(1, ProgramHost.pos("select outtag from detail where id = 9"));
         }
     }
 }
