@@ -104,11 +104,11 @@ namespace ToolsCommon.escort.util
             FileInfo info = new FileInfo(filePath);
             if (!info.Directory.Exists)
                 info.Directory.Create();
+            // Decoding happens before the file is opened, so invalid Base64 throws and leaves an
+            // existing file as it was.
+            byte[] buffer = System.Convert.FromBase64String(content);
             using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite))
             {
-                // Decoding happens after the file is opened, so invalid Base64 throws and leaves
-                // an empty file behind.
-                byte[] buffer = System.Convert.FromBase64String(content);
                 fs.Write(buffer, 0, buffer.Length);
                 fs.Flush();
             }

@@ -48,8 +48,9 @@ namespace ToolsCommon.escort.util
 
         public static string getArryValue(JArray array, int index, string key)
         {
-            // An index outside the array throws. A primitive element or an empty object gives "".
-            if (array != null && array[index].HasValues)
+            // An index outside the array throws. A primitive element, an empty object or a missing
+            // key gives "".
+            if (array != null && array[index].HasValues && array[index][key] != null)
             {
                 return array[index][key].ToString();
             }
