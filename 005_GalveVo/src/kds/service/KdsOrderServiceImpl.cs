@@ -195,7 +195,7 @@ namespace GalveVo.kds.service
                     return false;
                 }
 
-                return true;
+                return Assert.isBlank(error);
             }
             catch (Exception ex)
             {

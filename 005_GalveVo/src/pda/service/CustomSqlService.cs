@@ -80,6 +80,10 @@ namespace GalveVo.pda.service
         /// <returns></returns>
         public static Dictionary<int, CheckMenu> queryTodict(List<int> menuIds)
         {
+            if (Assert.isEmpty(menuIds))
+            {
+                return new Dictionary<int, CheckMenu>();
+            }
             using (SqlSugarClient client = database.DbHelper.getInstance())
             {
                 string ids = string.Join(",", menuIds.ToArray());

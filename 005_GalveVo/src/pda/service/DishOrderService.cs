@@ -184,6 +184,8 @@ namespace GalveVo.pda.service
         private static List<DishMenuBO> valuationMenu(List<DishMenuBO> dishMenus, Dictionary<int, CheckMenu> checkDict)
         {
             List<DishMenuBO> notUsables = new List<DishMenuBO>();
+            // Lines of the same dish count together against its stock.
+            Dictionary<int, decimal> orderedDict = new Dictionary<int, decimal>();
             foreach (var it in dishMenus)
             {
                 int menuId = 0;
@@ -191,6 +193,8 @@ namespace GalveVo.pda.service
                 if (checkDict != null && checkDict.ContainsKey(menuId))
                 {
                     var chk = checkDict[menuId];
+                    decimal ordered = it.quantity + (orderedDict.ContainsKey(menuId) ? orderedDict[menuId] : 0);
+                    orderedDict[menuId] = ordered;
                     if (chk.quantity == -1)
                     {
                         LogUtil.info(string.Format("[{0}]数量充足，不限量", it.menuName));
@@ -201,9 +205,9 @@ namespace GalveVo.pda.service
                         LogUtil.info(it.checkResult);
                         notUsables.Add(it);
                     }
-                    else if (chk.quantity > 0 && it.quantity > chk.quantity)
+                    else if (chk.quantity > 0 && ordered > chk.quantity)
                     {
-                        it.checkResult = string.Format("[{0}]不足，已点[{1}]--库存[{2}]", it.menuName, ConvertUtil.formatToStr(it.quantity), ConvertUtil.formatToStr(chk.quantity));
+                        it.checkResult = string.Format("[{0}]不足，已点[{1}]--库存[{2}]", it.menuName, ConvertUtil.formatToStr(ordered), ConvertUtil.formatToStr(chk.quantity));
                         LogUtil.info(it.checkResult);
                         notUsables.Add(it);
                     }

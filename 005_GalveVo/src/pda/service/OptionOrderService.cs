@@ -232,7 +232,7 @@ namespace GalveVo.pda.service
                             return false;
                         }
 
-                        return true;
+                        return Assert.isBlank(error);
                     }
                 }
             }
