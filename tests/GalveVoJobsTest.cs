@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using EscortService.escort.common.socket.service;
+using EscortService.escort.service.kds;
+using EscortService.escort.service.kds.plugin;
 using EscortService.escort.service.model.pda;
+using EscortService.escort.service.model.system;
+using EscortService.escort.service.pda.plugin;
 using EscortService.escort.service.system;
 using Newtonsoft.Json.Linq;
+using PosTunnel.kds.bo;
+using PosTunnel.pda.bo;
 using Sunny.UI;
 using WebSocketSharp;
 using WebSocketSharp.Server;
@@ -81,10 +88,22 @@ namespace Tests
                 }
             };
             string number = (string)post("/pda/dishOrder", request)["data"];
-            Assert.Equal((501, "此批次已处理，重单过滤"), failure(post("/pda/dishOrder", request)));
+            Assert.Equal(number, (string)post("/pda/dishOrder", request)["data"]);
+            Assert.Equal(number, (string)local("select order_id from pda_order where serial = 'G-4'"));
             JToken bill = pda("queryOrder", new { tableId = "4" });
             Assert.Equal((number, "红烧肉 2,茶位 3"), ((string)bill["orderId"], details(bill)));
             Assert.Equal("C 105 6", ProgramHost.pos("select concat_ws(' ', t.status, o.amount::int, m.quantity::int) from tables t join orders o on o.tableid = t.id join menu m on m.id = 104 where t.id = 4"));
+            // Two lines of one dish count together against its stock of 6.
+            object twoLines = new
+            {
+                device = DEVICE, serial = "G-4b",
+                body = new
+                {
+                    device = DEVICE, serial = "G-4b", waiterCode = "1001", waiterPwd = "123456", peopleNum = 3, tableId = "4",
+                    dishMenus = new[] { new { menuId = "104", menuName = "红烧肉", quantity = 4, price = 48, unit = "份" }, new { menuId = "104", menuName = "红烧肉", quantity = 3, price = 48, unit = "份" } }
+                }
+            };
+            Assert.Equal((501, "[红烧肉]不足，已点[7]--库存[6]\n"), failure(post("/pda/dishOrder", twoLines)));
         }
 
         [Fact]
@@ -123,6 +142,9 @@ namespace Tests
             Assert.True((bool)pda("modifyOrder", bill));
             Assert.Equal("宫保鸡丁 3", details(pda("queryOrder", new { tableId = "7" })));
             Assert.Equal(114, ProgramHost.pos("select amount::int from orders where id = 5"));
+            // Serving no dishes fails in the POS, and the plugin answers false with its error.
+            galveVo.program.run(() => AppDomain.CurrentDomain.SetData("r", OrderDataService.getInstance().modifyOrder(new OrderInfoBO { orderId = "5", waiterCode = "1001", waiterPwd = "123456", optionType = "option-tag", details = new List<OrderDetailBO>() }, out string error) + " " + error));
+            Assert.Equal("False 划菜失败", galveVo.program.domain.GetData("r"));
         }
 
         private static object local(string text)
@@ -133,7 +155,8 @@ namespace Tests
         [Fact]
         public void waiterLoginChecksWaiterInPosDatabase()
         {
-            Assert.Equal("1002", (string)post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "888888" } })["data"]["waiterCode"]);
+            JToken waiter = post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "888888" } })["data"];
+            Assert.Equal(("1002", null), ((string)waiter["waiterCode"], (string)waiter["waiterPwd"]));
             Assert.Equal((501, "账号或密码错误"), failure(post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "123456" } })));
         }
 
@@ -144,6 +167,10 @@ namespace Tests
             Assert.Equal(("2", "大厅2号", 30), ((string)order["tableId"], (string)order["tableName"], (int)order["makeTime"]));
             Assert.Equal("1 宫保鸡丁", string.Join(",", order["details"].Select(d => d["detailId"] + " " + d["menuName"])));
             Assert.InRange((int)order["countDown"], 19, 21);
+            // A blank or unreadable setting keeps its default.
+            KdsOrderBO configured = new KdsOrderBO { orderId = "0", dishTime = "2026-01-01 12:00:00", describe = "" };
+            KdsBaseService.buildOrderConfig(configured, new SysConfig { context = "{\"makeTime\":\"40\",\"preWarn\":\"\",\"tryWarn\":\"x\"}" });
+            Assert.Equal((40, 10, 5), (configured.makeTime, configured.preWarn, configured.tryWarn));
         }
 
         private static bool screenConnected()
@@ -170,6 +197,9 @@ namespace Tests
             Assert.Equal("1,1 2", ProgramHost.pos("select string_agg(hurrymenunum::text, ',' order by id) || ' ' || (select count(*) from detail where orderid = -2) from detail where orderid = 2"));
             Assert.Equal("厅名:大厅 餐桌:大厅3号 单号：2\t\t李四\t催菜", ProgramHost.pos("select describe from errorprint order by id limit 1"));
             Assert.Equal("2 3", local("select concat_ws(' ', orderId, tableId) from kds_option_task"));
+            // Serving no dishes fails in the POS, and the plugin answers false with its error.
+            galveVo.program.run(() => AppDomain.CurrentDomain.SetData("r", KdsOrderOptionService.getInstance().modifOrder(new KdsOrderBO { orderId = "2", waiterCode = "1002", waiterPwd = "888888", optionType = "option-tag", details = new List<KdsDetailBO>() }, out string error) + " " + error));
+            Assert.Equal("False 划菜失败", galveVo.program.domain.GetData("r"));
         }
 
         [Fact]

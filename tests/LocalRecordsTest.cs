@@ -211,9 +211,9 @@ namespace Tests
         {
             object row = CustomSqlService.customSqlList("select code from sys_config where code = 'local_port'").Single();
             Assert.Equal("local_port", ((IDictionary<string, object>)row)["code"]);
-            object upper = CustomSqlService.customSqlList("SELECT code FROM sys_config WHERE code = 'local_port'").Single();
+            object upper = CustomSqlService.customSqlList("\n SELECT code FROM sys_config WHERE code = 'local_port'").Single();
             Assert.Equal("local_port", ((IDictionary<string, object>)upper)["code"]);
-            Assert.Equal("local_port", CustomSqlService.customSql("SELECT code FROM sys_config WHERE code = 'local_port'").Rows[0]["code"]);
+            Assert.Equal("local_port", CustomSqlService.customSql(" SELECT code FROM sys_config WHERE code = 'local_port'").Rows[0]["code"]);
 
             object changed = CustomSqlService.customSqlList("update sys_config set remark = 'r' where code in ('local_port', 'db_version')").Single();
             Assert.Equal("受影响行数：2", ((IDictionary<string, object>)changed)["result"]);

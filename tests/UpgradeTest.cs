@@ -103,9 +103,11 @@ namespace Tests
         }
 
         [Fact]
-        public void softVersionPage_checkUpdates_downloadsEachDeviceVersionAndSavesIt()
+        public void softVersionPage_checkUpdates_downloadsEachNewerDeviceVersionAndSavesIt()
         {
             ProgramHost.sql("escort_server", "delete from sys_version");
+            // The pda's newest version is already saved, so only the tv's is downloaded.
+            ProgramHost.sql("escort_server", "insert into sys_version(type, code, name, version, filePath) values('pda', '3', 'PDA', 'V1.0.3', 'kept')");
             using (ProgramHost program = new ProgramHost(false))
             {
                 Assert.Equal("rows:2", (string)program.get(checkVersions));
@@ -116,7 +118,7 @@ namespace Tests
                 Assert.Equal(new[] { "pda", "tv" }, saved.Select(v => v.type));
                 Assert.Equal(new[] { "3", "5" }, saved.Select(v => v.code));
                 Assert.Equal(new[] { "V1.0.3", "V1.0.5" }, saved.Select(v => v.version));
-                Assert.Equal("soft-upgrade/tv/tv-5.apk", saved[1].filePath);
+                Assert.Equal(new[] { "kept", "soft-upgrade/tv/tv-5.apk" }, saved.Select(v => v.filePath));
                 Assert.Equal("package tv V1.0.5", File.ReadAllText(saved[1].filePath));
             }
         }

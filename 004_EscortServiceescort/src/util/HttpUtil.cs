@@ -184,7 +184,7 @@ namespace EscortService.escort.util
                         content.Add(new StringContent(kv.Value?.ToString()??"", encode), kv.Key);
                     }
 
-                    string imageName = filePath.Substring(filePath.LastIndexOf("\\.") + 1);
+                    string imageName = Path.GetFileName(filePath);
                     content.Add(new ByteArrayContent(File.ReadAllBytes(filePath)), "file", imageName);
                     response = httpClient.PostAsync(url, content).Result;
                 }

@@ -121,6 +121,7 @@ namespace EscortService.escort.cloud.events {
                     zip.Save();
                 }
             } catch (Exception ex1) {
+                error = "文件压缩异常";
                 LogUtil.error("文件压缩异常：", ex1);
             }
         }

@@ -214,9 +214,10 @@ namespace EscortService.escort.page.kds
         private void loadTreeTable()
         {
             string error = "";
+            string tableError = "";
             List<KdsHallBO> hallList = KdsBasicDataService.getInstance().loadHall(out error);
-            List<KdsTableBO> tableList = KdsBasicDataService.getInstance().loadTable(out error);
-            if (Assert.isBlank(error))
+            List<KdsTableBO> tableList = KdsBasicDataService.getInstance().loadTable(out tableError);
+            if (Assert.isBlank(error) && Assert.isBlank(tableError))
             {
                 this.tableTreeView.Nodes.Clear();
                 // Tables are grouped by hallId; a table whose hallId matches no loaded hall gets

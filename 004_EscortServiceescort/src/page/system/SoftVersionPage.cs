@@ -81,17 +81,19 @@ namespace EscortService.escort.page.system
                 ShowWaitForm("版本检查中，请稍后。。。");
                 foreach (var ent in SoftType.upgradeList())
                 {
-                    // Each call overwrites msg, so a type whose check fails is skipped and only
-                    // the message left by the last call survives to the finally block.
-                    var versionBO = OnlineVersionService.checkVersion(ent.code, out msg);
-                    if (Assert.isBlank(msg))
+                    // A type whose check fails is skipped, and the last failure's message is kept
+                    // for the finally block.
+                    var error = "";
+                    var versionBO = OnlineVersionService.checkVersion(ent.code, out error);
+                    if (Assert.isBlank(error))
                     {
-                        var version = 0;
+                        // The saved version of this type; none gives 0.
+                        int.TryParse(VersionService.queryVersion(ent.code)?.code, out int version);
                         var filePath = "";
                         // The && short-circuits, so the download runs only when the remote version
                         // number is above version, and filePath is filled only by a successful
                         // download.
-                        if (versionBO.version > version && OnlineVersionService.download(versionBO, out filePath, out msg))
+                        if (versionBO.version > version && OnlineVersionService.download(versionBO, out filePath, out error))
                         {
                             var sysVersion = new SysVersion();
                             sysVersion.type = ent.code;
@@ -106,6 +108,7 @@ namespace EscortService.escort.page.system
                             VersionService.saveOrModify(sysVersion);
                         }
                     }
+                    if (Assert.isNotBlank(error)) msg = error;
                 }
             }
             catch (Exception ex)

@@ -87,26 +87,25 @@ namespace EscortService.escort.service.kds
         private static Dictionary<string, bool> playSoundDict = new Dictionary<string, bool>();
 
         /// <summary>
-        /// Defaults are 30, 10 and 5 minutes. int.TryParse writes 0 when it fails, so a blank or
-        /// non-numeric setting gives 0, not the default.
+        /// Defaults are 30, 10 and 5 minutes, kept where a setting is blank or not a number.
         /// </summary>
         public static void buildOrderConfig(KdsOrderBO order, SysConfig sysConfig)
         {
-            int orderMakeTime = 30, orderPreMinutes = 10, orderWarnMinutes = 5;
+            int orderMakeTime = 30, orderPreMinutes = 10, orderWarnMinutes = 5, value;
             if (Assert.isNotNull(sysConfig) && Assert.isNotBlank(sysConfig.context))
             {
                 KdsConfig config = ConvertUtil.toObject<KdsConfig>(sysConfig.context);
                 // tableType 2 uses the Box settings; all other types use the plain ones.
                 if (order.tableType == 2)
                 {
-                    int.TryParse(config.preWarnBox, out orderPreMinutes);
-                    int.TryParse(config.tryWarnBox, out orderWarnMinutes);
-                    int.TryParse(config.makeTimeBox, out orderMakeTime);
+                    orderPreMinutes = int.TryParse(config.preWarnBox, out value) ? value : orderPreMinutes;
+                    orderWarnMinutes = int.TryParse(config.tryWarnBox, out value) ? value : orderWarnMinutes;
+                    orderMakeTime = int.TryParse(config.makeTimeBox, out value) ? value : orderMakeTime;
                 } else
                 {
-                    int.TryParse(config.preWarn, out orderPreMinutes);
-                    int.TryParse(config.tryWarn, out orderWarnMinutes);
-                    int.TryParse(config.makeTime, out orderMakeTime);
+                    orderPreMinutes = int.TryParse(config.preWarn, out value) ? value : orderPreMinutes;
+                    orderWarnMinutes = int.TryParse(config.tryWarn, out value) ? value : orderWarnMinutes;
+                    orderMakeTime = int.TryParse(config.makeTime, out value) ? value : orderMakeTime;
                 }
             }
             order.preWarn = orderPreMinutes;

@@ -147,6 +147,8 @@ namespace EscortService.escort.service.kds
                     response = ResponseBuilder.fail(error);
                     goto END;
                 }
+                // The password goes back to no device and into no log.
+                waiter.waiterPwd = null;
                 response = ResponseBuilder.succ(waiter);
             }
             catch (Exception e)

@@ -27,6 +27,12 @@ namespace EscortService.escort.service.pda
                     return rvo;
                 }
                 EscortService.escort.service.model.pda.PdaOrder order = EscortService.escort.service.pda.PdaOrderService.save(request);
+                // A resent serial whose order was placed answers with that order's number.
+                if (Assert.isNotNull(order) && Assert.isNotBlank(order.orderId))
+                {
+                    rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(order.orderId);
+                    return rvo;
+                }
 
                 string error = "";
                 DishOrderBO dishOrder = ConvertUtil.toObject<DishOrderBO>(request.body);

@@ -14,7 +14,7 @@ namespace EscortService.escort.service.system
             {
                 try
                 {
-                    if (sql.StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                    if (sql.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
                     {
                         return db.Ado.GetDataTable(sql);
                     }
@@ -43,7 +43,7 @@ namespace EscortService.escort.service.system
             {
                 try
                 {
-                    if (sql.StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                    if (sql.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
                     {
                         return db.Ado.SqlQuery<object>(sql);
                     }

@@ -1,5 +1,6 @@
 using EscortService.escort.service.model;
 using EscortService.escort.service.model.system;
+using EscortService.escort.constant;
 using SqlSugar;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -24,7 +25,7 @@ namespace EscortService.escort.service.system
                 {
                     conditionalModels.Add(new ConditionalModel { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
                 }
-                return db.Queryable<SysVersion>().Where(conditionalModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
+                return db.Queryable<SysVersion>().Where(conditionalModels).ToPageList(filter?.pageIndex ?? 1, filter?.pageSize ?? Paged.pageSize, ref total);
             }
         }
 

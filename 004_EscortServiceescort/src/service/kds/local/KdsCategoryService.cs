@@ -1,3 +1,4 @@
+using EscortService.escort.constant;
 using SqlSugar;
 using System;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace EscortService.escort.service.kds.local
                 }
                 // Paging reads filter.pageIndex and filter.pageSize, so filter must not be null.
                 // total receives the full match count.
-                return db.Queryable<KdsCategory>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
+                return db.Queryable<KdsCategory>().Where(conModels).ToPageList(filter?.pageIndex ?? 1, filter?.pageSize ?? Paged.pageSize, ref total);
             }
         }
 

@@ -1,5 +1,6 @@
 using EscortService.escort.service.kds.local;
 using EscortService.escort.service.model.kds;
+using EscortService.escort.constant;
 using SqlSugar;
 using System.Collections.Generic;
 using ToolsCommon.escort.util;
@@ -26,7 +27,7 @@ namespace EscortService.escort.service.kds.local
                 {
                     conModels.Add(new ConditionalModel() { FieldName = "name", ConditionalType = ConditionalType.Like, FieldValue = filter.dataLike });
                 }
-                return db.Queryable<KdsTable>().Where(conModels).ToPageList(filter.pageIndex, filter.pageSize, ref total);
+                return db.Queryable<KdsTable>().Where(conModels).ToPageList(filter?.pageIndex ?? 1, filter?.pageSize ?? Paged.pageSize, ref total);
             }
         }
         /// <summary>

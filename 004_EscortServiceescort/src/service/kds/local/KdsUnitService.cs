@@ -1,4 +1,5 @@
 namespace EscortService.escort.service.kds.local {
+    using EscortService.escort.constant;
     using SqlSugar;
     using System.Collections.Generic;
     using System.Linq;
@@ -25,7 +26,7 @@ namespace EscortService.escort.service.kds.local {
 
 
                 var query = db.Queryable<KdsUnit>().Where(conditions);
-                return query.ToPageList(filter.pageIndex, filter.pageSize, ref total);
+                return query.ToPageList(filter?.pageIndex ?? 1, filter?.pageSize ?? Paged.pageSize, ref total);
             }
         }
 
