@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -155,8 +156,11 @@ namespace Tests
         [Fact]
         public void waiterLoginChecksWaiterInPosDatabase()
         {
-            JToken waiter = post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "888888" } })["data"];
-            Assert.Equal(("1002", null), ((string)waiter["waiterCode"], (string)waiter["waiterPwd"]));
+            Assert.Equal("1002", (string)post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "888888" } })["data"]["waiterCode"]);
+            using (StreamReader log = new StreamReader(new FileStream(Path.Combine("log", "escort.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                Assert.EndsWith("{\"waiterCode\":\"1002\",\"waiterPwd\":\"******\"}}", log.ReadToEnd().Split('\n').Last(l => l.Contains("用户登录接口：{\"code\":200")).TrimEnd());
+            }
             Assert.Equal((501, "账号或密码错误"), failure(post("/kds/waiterLogin", new { device = "KDS-G", waiter = new { waiterCode = "1002", waiterPwd = "123456" } })));
         }
 

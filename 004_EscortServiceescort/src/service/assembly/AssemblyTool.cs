@@ -44,7 +44,13 @@ namespace EscortService.escort.service.assembly {
             // The proxy is built inside the new domain and reached across the boundary. This makes
             // LoadFrom pull the plugin into that domain, not this one.
             ObjectProxy op = domain.CreateInstanceAndUnwrap(Assembly.GetAssembly(typeof(ObjectProxy)).FullName, typeof(ObjectProxy).ToString()) as ObjectProxy;
-            op.loadDll(pluginType);
+            try {
+                op.loadDll(pluginType);
+            } catch {
+                // A failed load unloads its domain, so retries leave none behind.
+                AppDomain.Unload(domain);
+                throw;
+            }
 
             // The domain is registered only after loadDll returns.
             domainDict.Add(pluginType.code, domain);

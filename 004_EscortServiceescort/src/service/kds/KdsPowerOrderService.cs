@@ -147,8 +147,6 @@ namespace EscortService.escort.service.kds
                     response = ResponseBuilder.fail(error);
                     goto END;
                 }
-                // The password goes back to no device and into no log.
-                waiter.waiterPwd = null;
                 response = ResponseBuilder.succ(waiter);
             }
             catch (Exception e)
@@ -158,7 +156,13 @@ namespace EscortService.escort.service.kds
             }
         // Early exits and the catch all pass through here, so each response is logged once.
         END:
+            // The password is masked only while the response is serialised for the log, then
+            // restored for the device.
+            KdsWaiter loggedWaiter = response.data as KdsWaiter;
+            string waiterPwd = loggedWaiter?.waiterPwd;
+            if (Assert.isNotNull(loggedWaiter)) loggedWaiter.waiterPwd = "******";
             LogUtil.info("用户登录接口：" + ConvertUtil.toString(response));
+            if (Assert.isNotNull(loggedWaiter)) loggedWaiter.waiterPwd = waiterPwd;
             return response;
         }
 
