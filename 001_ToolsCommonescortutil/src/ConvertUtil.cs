@@ -46,7 +46,7 @@ namespace ToolsCommon.escort.util
             return "";
         }
 
-        public static string getArryValue(JArray array, int index, string key)
+        public static string getArrayValue(JArray array, int index, string key)
         {
             // An index outside the array throws. A primitive element, an empty object or a missing
             // key gives "".

@@ -10,11 +10,11 @@ namespace ToolsCommon.escort.util
         /// 写内容到文件中
         /// </summary>
         /// <param name="path">文件路径</param>
-        /// <param name="context">写入的字符内容</param>
-        public static void write(string path, string context)
+        /// <param name="content">写入的字符内容</param>
+        public static void write(string path, string content)
         {
             // Encoding.UTF8.GetBytes writes no byte-order mark.
-            write(path, context, Encoding.UTF8);
+            write(path, content, Encoding.UTF8);
         }
 
         /// <summary>
@@ -30,9 +30,9 @@ namespace ToolsCommon.escort.util
         /// 写内容到文件中
         /// </summary>
         /// <param name="path">文件路径</param>
-        /// <param name="context">写入的字符内容</param>
+        /// <param name="content">写入的字符内容</param>
         /// <param name="encoding">编码格式</param>
-        public static void write(string path, string context, Encoding encoding)
+        public static void write(string path, string content, Encoding encoding)
         {
             // Missing folders are created. FileMode.Create truncates an existing file before
             // writing.
@@ -41,7 +41,7 @@ namespace ToolsCommon.escort.util
                 info.Directory.Create();
             using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
             {
-                byte[] buffer = encoding.GetBytes(context);
+                byte[] buffer = encoding.GetBytes(content);
                 fs.Write(buffer, 0, buffer.Length);
                 fs.Flush();
             }
@@ -51,8 +51,8 @@ namespace ToolsCommon.escort.util
         /// 写内容到文件中
         /// </summary>
         /// <param name="path">文件路径</param>
-        /// <param name="context">写入的字符内容</param>
-        public static void write(string path, byte[] context)
+        /// <param name="content">写入的字符内容</param>
+        public static void write(string path, byte[] content)
         {
             // Same rules as the text overload: folders are created and an existing file is
             // replaced.
@@ -61,7 +61,7 @@ namespace ToolsCommon.escort.util
                 info.Directory.Create();
             using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
             {
-                fs.Write(context, 0, context.Length);
+                fs.Write(content, 0, content.Length);
                 fs.Flush();
             }
         }
