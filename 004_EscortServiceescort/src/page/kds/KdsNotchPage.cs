@@ -91,13 +91,13 @@ namespace EscortService.escort.page.kds
     {
       if (e.RowIndex <= -1 || e.ColumnIndex <= -1)
         return;
-      int int32 = int.Parse(this.dataGridViewDetail.CurrentRow.Cells[0].Value.ToString());
+      int notchId = int.Parse(this.dataGridViewDetail.CurrentRow.Cells[0].Value.ToString());
       using (NotchEdit notchEdit = new NotchEdit())
       {
         notchEdit.Render();
         // The row is reloaded by id, so the dialog edits the stored record rather than the grid's
         // copy.
-        notchEdit.kdsEntry = KdsNotchService.query(int32);
+        notchEdit.kdsEntry = KdsNotchService.query(notchId);
         notchEdit.ShowDialogWithMask();
         // A cancelled dialog saves nothing and leaves the grid as it was.
         if (!notchEdit.IsOK)
@@ -107,7 +107,7 @@ namespace EscortService.escort.page.kds
       }
     }
 
-    private void paginationDevice_PageChanged(object sender, object pagingSource, int pageIndex, int count)
+    private void paginationData_PageChanged(object sender, object pagingSource, int pageIndex, int count)
     {
       KdsNotchPage.currentPageIndex = pageIndex;
       this.filterData();
@@ -120,8 +120,7 @@ namespace EscortService.escort.page.kds
       baseFilter.pageIndex = KdsNotchPage.currentPageIndex;
       baseFilter.pageSize = KdsNotchPage.pageSize;
       baseFilter.dataLike = this.textSearch.Text;
-      BaseFilter filter = baseFilter;
-      List<KdsNotch> notches = KdsNotchService.query(filter, ref totalCount);
+      List<KdsNotch> notches = KdsNotchService.query(baseFilter, ref totalCount);
       this.paginationData.TotalCount = totalCount;
       // This overrides the designer's 30, so Paged.pageSize is the only page size that takes
       // effect.
@@ -212,7 +211,7 @@ namespace EscortService.escort.page.kds
       this.paginationData.TextAlignment = ContentAlignment.MiddleCenter;
       this.paginationData.TotalCount = 35;
       this.paginationData.ZoomScaleRect = new Rectangle(0, 0, 0, 0);
-      this.paginationData.PageChanged += new UIPagination.OnPageChangeEventHandler(this.paginationDevice_PageChanged);
+      this.paginationData.PageChanged += new UIPagination.OnPageChangeEventHandler(this.paginationData_PageChanged);
       gridViewCellStyle1.BackColor = Color.FromArgb(243, 249, 255);
       this.dataGridViewDetail.AlternatingRowsDefaultCellStyle = gridViewCellStyle1;
       this.dataGridViewDetail.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
