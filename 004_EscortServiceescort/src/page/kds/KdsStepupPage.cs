@@ -77,7 +77,7 @@ namespace EscortService.escort.page.kds
             // warning, 5 for repeat warning.
             if (Assert.isNotNull(config) && Assert.isNotBlank(config.context))
             {
-                KdsConfig kdsConfig = ToolsCommon.escort.util.ConvertUtil.toObject<KdsConfig>(config.context);
+                KdsConfig kdsConfig = ConvertUtil.toObject<KdsConfig>(config.context);
                 this.textPreWarn.Text = kdsConfig.preWarn;
                 this.textTryWarn.Text = kdsConfig.tryWarn;
                 this.textMakeTime.Text = kdsConfig.makeTime;
@@ -141,7 +141,7 @@ namespace EscortService.escort.page.kds
                     makeTimeBox = makeTimeBox,
                     warnType = warnType
                 };
-                string context = ToolsCommon.escort.util.ConvertUtil.toString(v0);
+                string context = ConvertUtil.toString(v0);
                 ConfigService.saveOrUpdate(ConfigService.KDS_CONFIG, context);
             }
             catch (Exception ex)

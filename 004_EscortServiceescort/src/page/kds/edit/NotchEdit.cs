@@ -1,3 +1,4 @@
+using EscortService.escort.constant;
 using EscortService.escort.service.kds.local;
 using EscortService.escort.service.model.kds;
 using Sunny.UI;
@@ -42,21 +43,21 @@ namespace EscortService.escort.page.kds.edit
         {
             get
             {
-                if (global::ToolsCommon.escort.util.Assert.isNull(entry))
+                if (Assert.isNull(entry))
                 {
                     entry = new KdsNotch();
                 }
                 entry.name = editName.Text;
                 int autoRemind = 0;
                 string autoValue = editAutoRemind.Text;
-                if (global::ToolsCommon.escort.util.Assert.isNotBlank(autoValue))
+                if (Assert.isNotBlank(autoValue))
                 {
                     int.TryParse(autoValue, out autoRemind);
                 }
                 entry.autoRemind = autoRemind;//档口超时提醒
 
                 entry.enable = rboEnable.Checked;
-                entry.devices = global::ToolsCommon.escort.util.ConvertUtil.toString(selectDevice);
+                entry.devices = ConvertUtil.toString(selectDevice);
                 return entry;
             }
             set
@@ -66,9 +67,9 @@ namespace EscortService.escort.page.kds.edit
                 rboEnable.Checked = entry.enable;
                 editAutoRemind.Text = entry.autoRemind + "";
 
-                if (global::ToolsCommon.escort.util.Assert.isNotBlank(entry.devices))
+                if (Assert.isNotBlank(entry.devices))
                 {
-                    selectDevice = global::ToolsCommon.escort.util.ConvertUtil.toObject<List<int>>(entry.devices);
+                    selectDevice = ConvertUtil.toObject<List<int>>(entry.devices);
                 }
                 defaultChecked();
             }
@@ -76,8 +77,8 @@ namespace EscortService.escort.page.kds.edit
 
         private void initComboTree()
         {
-            List<KdsDevice> list = KdsDeviceService.query(global::EscortService.escort.constant.SoftType.TV().code);
-            if (global::ToolsCommon.escort.util.Assert.nonEmpty(list))
+            List<KdsDevice> list = KdsDeviceService.query(SoftType.TV().code);
+            if (Assert.nonEmpty(list))
             {
                 foreach (KdsDevice bo in list)
                 {
@@ -92,7 +93,7 @@ namespace EscortService.escort.page.kds.edit
         {
             foreach (TreeNode node in comboDevice.Nodes)
             {
-                if (!global::ToolsCommon.escort.util.Assert.isNull(node.Tag))
+                if (!Assert.isNull(node.Tag))
                 {
                     KdsDevice bo = (KdsDevice)node.Tag;
                     node.Checked = selectDevice.Contains(bo.id);

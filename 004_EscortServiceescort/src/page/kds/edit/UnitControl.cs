@@ -34,21 +34,21 @@ namespace EscortService.escort.page.kds.edit
         {
             get
             {
-                if (global::ToolsCommon.escort.util.Assert.isNull(entry))
+                if (Assert.isNull(entry))
                 {
                     entry = new UnitData();
                 }
                 entry.unit = editUnit.Text;
-                entry.price = global::ToolsCommon.escort.util.ConvertUtil.format(editPrice.Text, decimal.Zero);
-                entry.vipPrice = global::ToolsCommon.escort.util.ConvertUtil.format(editVipPrice.Text, decimal.Zero);
+                entry.price = ConvertUtil.format(editPrice.Text, decimal.Zero);
+                entry.vipPrice = ConvertUtil.format(editVipPrice.Text, decimal.Zero);
                 return entry;
             }
             set
             {
                 entry = value;
                 editUnit.Text = entry.unit;
-                editPrice.Text = global::ToolsCommon.escort.util.ConvertUtil.formatToStr(entry.price);
-                editVipPrice.Text = global::ToolsCommon.escort.util.ConvertUtil.formatToStr(entry.vipPrice);
+                editPrice.Text = ConvertUtil.formatToStr(entry.price);
+                editVipPrice.Text = ConvertUtil.formatToStr(entry.vipPrice);
             }
         }
 
