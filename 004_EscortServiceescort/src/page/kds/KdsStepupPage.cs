@@ -130,7 +130,7 @@ namespace EscortService.escort.page.kds
                 }
 
                 ShowWaitForm("配置信息保存中");
-                KdsConfig v0 = new KdsConfig()
+                KdsConfig kdsConfig = new KdsConfig()
                 {
                     tryWarn = tryWarn,
                     preWarn = preWarn,
@@ -141,7 +141,7 @@ namespace EscortService.escort.page.kds
                     makeTimeBox = makeTimeBox,
                     warnType = warnType
                 };
-                string context = ConvertUtil.toString(v0);
+                string context = ConvertUtil.toString(kdsConfig);
                 ConfigService.saveOrUpdate(ConfigService.KDS_CONFIG, context);
             }
             catch (Exception ex)
