@@ -35,13 +35,13 @@ namespace EscortService.escort.page.kds
             this.layoutPanel.Clear();
             foreach (KdsDetailBO item in list)
             {
-                Sunny.UI.UICheckBox uIRadioButton = new Sunny.UI.UICheckBox();
-                uIRadioButton.Width = 120;
-                uIRadioButton.Height = 35;
-                uIRadioButton.Text = item.menuName;
-                uIRadioButton.Tag = item;
-                uIRadioButton.CheckedChanged += Cbo_CheckedChanged;
-                this.layoutPanel.Add(uIRadioButton);
+                Sunny.UI.UICheckBox checkBox = new Sunny.UI.UICheckBox();
+                checkBox.Width = 120;
+                checkBox.Height = 35;
+                checkBox.Text = item.menuName;
+                checkBox.Tag = item;
+                checkBox.CheckedChanged += Cbo_CheckedChanged;
+                this.layoutPanel.Add(checkBox);
             }
         }
 
