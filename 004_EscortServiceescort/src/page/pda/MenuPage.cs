@@ -158,10 +158,10 @@ namespace EscortService.escort.page.pda
 
         private void dataGridViewDetail_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            cellFiledData(e, "dishMinNum");
-            cellFiledData(e, "dishMaxNum");
+            cellFieldData(e, "dishMinNum");
+            cellFieldData(e, "dishMaxNum");
         }
-        private void cellFiledData(DataGridViewCellFormattingEventArgs e, string fieldName)
+        private void cellFieldData(DataGridViewCellFormattingEventArgs e, string fieldName)
         {
             if (dataGridViewDetail.Columns[e.ColumnIndex].DataPropertyName.Equals(fieldName))
             {
