@@ -197,10 +197,10 @@ namespace EscortService.escort.page.system
             if (e.RowIndex > -1 && e.ColumnIndex > -1)
             {
                 // Cells[0] is the id column, the first one added in initGridViewHeader.
-                var code = int.Parse(dataGridViewDetail.CurrentRow.Cells[0].Value.ToString());
+                var versionId = int.Parse(dataGridViewDetail.CurrentRow.Cells[0].Value.ToString());
                 var frm = new SoftVersionEdit();
                 frm.Render();
-                frm.sysEntry = VersionService.query(code);
+                frm.sysEntry = VersionService.query(versionId);
                 frm.ShowDialogWithMask();
                 if (frm.IsOK)
                 {
