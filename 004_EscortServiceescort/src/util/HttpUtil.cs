@@ -184,8 +184,8 @@ namespace EscortService.escort.util
                         content.Add(new StringContent(kv.Value?.ToString()??"", encode), kv.Key);
                     }
 
-                    string imageName = Path.GetFileName(filePath);
-                    content.Add(new ByteArrayContent(File.ReadAllBytes(filePath)), "file", imageName);
+                    string fileName = Path.GetFileName(filePath);
+                    content.Add(new ByteArrayContent(File.ReadAllBytes(filePath)), "file", fileName);
                     response = httpClient.PostAsync(url, content).Result;
                 }
                 if (response != null && response.StatusCode == HttpStatusCode.OK)
