@@ -202,7 +202,7 @@ namespace Tests
             Assert.Equal("厅名:大厅 餐桌:大厅3号 单号：2\t\t李四\t催菜", ProgramHost.pos("select describe from errorprint order by id limit 1"));
             Assert.Equal("2 3", local("select concat_ws(' ', orderId, tableId) from kds_option_task"));
             // Serving no dishes fails in the POS, and the plugin answers false with its error.
-            galveVo.program.run(() => AppDomain.CurrentDomain.SetData("r", KdsOrderOptionService.getInstance().modifOrder(new KdsOrderBO { orderId = "2", waiterCode = "1002", waiterPwd = "888888", optionType = "option-tag", details = new List<KdsDetailBO>() }, out string error) + " " + error));
+            galveVo.program.run(() => AppDomain.CurrentDomain.SetData("r", KdsOrderOptionService.getInstance().modifyOrder(new KdsOrderBO { orderId = "2", waiterCode = "1002", waiterPwd = "888888", optionType = "option-tag", details = new List<KdsDetailBO>() }, out string error) + " " + error));
             Assert.Equal("False 划菜失败", galveVo.program.domain.GetData("r"));
         }
 

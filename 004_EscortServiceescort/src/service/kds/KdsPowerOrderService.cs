@@ -92,7 +92,7 @@ namespace EscortService.escort.service.kds
                 // it.
                 if (!optionType.Equals(PdaOption.OPTION_ALL_STOP))
                 {   // 全部停菜，无需执行
-                    result = KdsOrderOptionService.getInstance().modifOrder(orderBO, out error);
+                    result = KdsOrderOptionService.getInstance().modifyOrder(orderBO, out error);
                 }
                 // The voice notice is built only when the plugin call left no error.
                 if (Assert.isBlank(error))

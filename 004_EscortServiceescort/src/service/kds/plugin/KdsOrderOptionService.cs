@@ -85,7 +85,7 @@ namespace EscortService.escort.service.kds.plugin
         /// Returns false with error set when the service is missing or throws. Otherwise the
         /// plugin's result and error pass through unchanged.
         /// </summary>
-        public bool modifOrder(KdsOrderBO orderBO, out String error)
+        public bool modifyOrder(KdsOrderBO orderBO, out String error)
         {
             error = "";
             bool result = false;
