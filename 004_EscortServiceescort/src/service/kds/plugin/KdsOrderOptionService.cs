@@ -54,13 +54,13 @@ namespace EscortService.escort.service.kds.plugin
         public List<KdsOrderBO> queryOrders(KdsOrderFilter filter, out String error)
         {
             error = "";
-            List<KdsOrderBO> families = null;
+            List<KdsOrderBO> orders = null;
             try
             {
                 LogUtil.info(string.Format("过滤参数：{0}", ConvertUtil.toString(filter)));
                 if (Assert.isNotNull(service))
                 {
-                    families = service.queryOrders(filter, out error);
+                    orders = service.queryOrders(filter, out error);
                 }
                 else
                 {
@@ -76,9 +76,9 @@ namespace EscortService.escort.service.kds.plugin
             {
                 // This log runs for every outcome, including a caught exception, and records the
                 // error next to the result.
-                LogUtil.info(string.Format("[{0}]订单查询结果：{1}", error, ConvertUtil.toString(families)));
+                LogUtil.info(string.Format("[{0}]订单查询结果：{1}", error, ConvertUtil.toString(orders)));
             }
-            return families;
+            return orders;
         }
 
         /// <summary>
