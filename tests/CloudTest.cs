@@ -167,7 +167,7 @@ namespace Tests
             lock (cloud.server.beats) before = cloud.server.beats.Count;
 
             Assert.True(CloudFixture.waitFor(() => { lock (cloud.server.beats) return cloud.server.beats.Count > before; },
-                () => StationEventService.excute("test")));
+                () => StationEventService.execute("test")));
             lock (cloud.server.beats)
             {
                 Assert.Equal(LocalUtil.getSystemId(), (string)cloud.server.beats.Last()["macSerial"]);
@@ -193,7 +193,7 @@ namespace Tests
             Func<JObject> sent = () => { lock (cloud.server.orders) return cloud.server.orders.LastOrDefault(o => (string)o["serial"] == serial); };
             Func<int> status = () => { using (SqlSugarClient db = DbHelper.getInstance()) return db.Queryable<PdaOrder>().Where(it => it.id == id).First().status; };
 
-            Assert.True(CloudFixture.waitFor(() => sent() != null && status() == OrderStatus.ONLINE, () => OrderEventService.excute("test")));
+            Assert.True(CloudFixture.waitFor(() => sent() != null && status() == OrderStatus.ONLINE, () => OrderEventService.execute("test")));
             JObject uploaded = sent();
             Assert.Equal(76m, (decimal)uploaded["amount"]);
             JObject line = (JObject)((JArray)uploaded["data"]).Single();
@@ -208,7 +208,7 @@ namespace Tests
             cloud.server.queue(id, "exec_sql", "select 'cloud' as who, 41 + 1 as answer");
             Func<JObject> result = () => { lock (cloud.server.taskResults) return cloud.server.taskResults.FirstOrDefault(r => (string)r["id"] == id); };
 
-            Assert.True(CloudFixture.waitFor(() => result() != null, () => CmdEventService.excute("test")));
+            Assert.True(CloudFixture.waitFor(() => result() != null, () => CmdEventService.execute("test")));
             JObject row = (JObject)JArray.Parse((string)result()["result"]).Single();
             Assert.Equal("cloud", (string)row["who"]);
             Assert.Equal(42, (int)row["answer"]);
@@ -221,7 +221,7 @@ namespace Tests
             cloud.server.queue(id, "reboot", "now");
             Func<JObject> result = () => { lock (cloud.server.taskResults) return cloud.server.taskResults.FirstOrDefault(r => (string)r["id"] == id); };
 
-            Assert.True(CloudFixture.waitFor(() => result() != null, () => CmdEventService.excute("test")));
+            Assert.True(CloudFixture.waitFor(() => result() != null, () => CmdEventService.execute("test")));
             Assert.Equal("无效指令", (string)result()["result"]);
         }
 
@@ -234,7 +234,7 @@ namespace Tests
             cloud.server.queue(id, "upload_log", null);
             Func<CloudHttpServer.Upload> upload = () => { lock (cloud.server.uploads) return cloud.server.uploads.FirstOrDefault(u => u.fields.TryGetValue("cmdId", out string v) && v == id); };
 
-            Assert.True(CloudFixture.waitFor(() => upload() != null, () => CmdEventService.excute("test")));
+            Assert.True(CloudFixture.waitFor(() => upload() != null, () => CmdEventService.execute("test")));
             using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(new MemoryStream(upload().content)))
             {
                 Assert.Contains(zip.Entries, e => e.FileName.EndsWith("cloud-test.log"));

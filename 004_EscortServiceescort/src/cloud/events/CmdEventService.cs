@@ -18,7 +18,7 @@ namespace EscortService.escort.cloud.events {
             LogUtil.init(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
         }
 
-        public static void excute(string trigger) {
+        public static void execute(string trigger) {
             ThreadFactory.addThread((obj) => {
                 if (checkRunning) {
                     LogUtil.info("任务执行中...");
@@ -54,7 +54,7 @@ namespace EscortService.escort.cloud.events {
                         error = resp.msg;
                     }
                 } else if (Assert.isNotNull(resp.data)) {
-                    excuteTask(ConvertUtil.toObject<ShopCmdBO>(resp.data), out error);
+                    executeTask(ConvertUtil.toObject<ShopCmdBO>(resp.data), out error);
                 }
             } catch (Exception e) {
                 LogUtil.error("拉取门店任务异常", e);
@@ -65,7 +65,7 @@ namespace EscortService.escort.cloud.events {
             }
         }
 
-        private static void excuteTask(ShopCmdBO cmdBO, out string error) {
+        private static void executeTask(ShopCmdBO cmdBO, out string error) {
             error = "";
             if (Assert.nonNull(cmdBO)) {
                 string result = "";

@@ -22,7 +22,7 @@ namespace EscortService.escort.cloud.events {
             LogUtil.init(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
         }
 
-        public static void excute(string trigger) {
+        public static void execute(string trigger) {
             ThreadFactory.addThread((obj) => {
                 if (checkRunning) {
                     LogUtil.info("任务执行中...");
@@ -30,13 +30,13 @@ namespace EscortService.escort.cloud.events {
                 }
                 lock (thisLock) {
                     checkRunning = true;
-                    excuteTask();
+                    executeTask();
                     checkRunning = false;
                 }
             });
         }
 
-        private static void excuteTask() {
+        private static void executeTask() {
             string error = "";
             try {
                 BaseRequest request = new BaseRequest();

@@ -24,13 +24,13 @@ namespace EscortService.escort.common.quartz.job
             switch (context.JobDetail.Key.Name)
             {
                 case nameof(StationEventService):
-                    StationEventService.excute(trigger);
+                    StationEventService.execute(trigger);
                     break;
                 case nameof(OrderEventService):
-                    OrderEventService.excute(trigger);
+                    OrderEventService.execute(trigger);
                     break;
                 case nameof(CmdEventService):
-                    CmdEventService.excute(trigger);
+                    CmdEventService.execute(trigger);
                     break;
                 default:
                     LogUtil.warn("未知任务：" + context.JobDetail.Key.Name);
