@@ -62,13 +62,13 @@ namespace EscortService.escort.service.pda.plugin
         public string dishOrder(DishOrderBO orderBO, out string error)
         {
             error = "";
-            string str = "";
+            string orderNo = "";
             try
             {
                 LogUtil.info(string.Format("点菜参数：{0}", ConvertUtil.toString(orderBO)));
                 if (Assert.isNotNull(orderService))
                 {
-                    str = orderService.dishOrder(orderBO, out error);
+                    orderNo = orderService.dishOrder(orderBO, out error);
                 }
                 else
                 {
@@ -82,9 +82,9 @@ namespace EscortService.escort.service.pda.plugin
             }
             finally
             {
-                LogUtil.info(string.Format("[{0}]点菜结果：{1}", error, str));
+                LogUtil.info(string.Format("[{0}]点菜结果：{1}", error, orderNo));
             }
-            return str;
+            return orderNo;
         }
 
         /// <summary>
@@ -126,13 +126,13 @@ namespace EscortService.escort.service.pda.plugin
         public bool cancelOrder(OrderInfoBO orderInfo, out string error)
         {
             error = "";
-            bool flag = false;
+            bool result = false;
             try
             {
                 LogUtil.info(string.Format("退菜参数：{0}", toLogString(orderInfo)));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.cancelOrder(orderInfo, out error);
+                    result = orderService.cancelOrder(orderInfo, out error);
                 }
                 else
                 {
@@ -146,9 +146,9 @@ namespace EscortService.escort.service.pda.plugin
             }
             finally
             {
-                LogUtil.info(string.Format("[{0}]退菜结果：{1}", error, flag));
+                LogUtil.info(string.Format("[{0}]退菜结果：{1}", error, result));
             }
-            return flag;
+            return result;
         }
 
         /// <summary>
@@ -157,13 +157,13 @@ namespace EscortService.escort.service.pda.plugin
         public bool modifyOrder(OrderInfoBO orderInfo, out string error)
         {
             error = "";
-            bool flag = false;
+            bool result = false;
             try
             {
                 LogUtil.info(string.Format("修改菜品参数：{0}", toLogString(orderInfo)));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.modifyOrder(orderInfo, out error);
+                    result = orderService.modifyOrder(orderInfo, out error);
                 }
                 else
                 {
@@ -177,9 +177,9 @@ namespace EscortService.escort.service.pda.plugin
             }
             finally
             {
-                LogUtil.info(string.Format("[{0}]修改菜品结果：{1}", error, flag));
+                LogUtil.info(string.Format("[{0}]修改菜品结果：{1}", error, result));
             }
-            return flag;
+            return result;
         }
 
         /// <summary>
@@ -188,13 +188,13 @@ namespace EscortService.escort.service.pda.plugin
         public bool printOrder(string tableId, out string error)
         {
             error = "";
-            bool flag = false;
+            bool result = false;
             try
             {
                 LogUtil.info(string.Format("订单打印参数：tableId = {0}", tableId));
                 if (Assert.isNotNull(orderService))
                 {
-                    flag = orderService.printOrder(tableId, out error);
+                    result = orderService.printOrder(tableId, out error);
                 }
                 else
                 {
@@ -208,9 +208,9 @@ namespace EscortService.escort.service.pda.plugin
             }
             finally
             {
-                LogUtil.info(string.Format("[{0}]订单打印结果：{1}", error, flag));
+                LogUtil.info(string.Format("[{0}]订单打印结果：{1}", error, result));
             }
-            return flag;
+            return result;
         }
     }
 }
