@@ -100,15 +100,15 @@ namespace EscortService.escort.service.kds.local
                     // Existing codes are loaded once. The plugin id is stored both as code and as
                     // the integer id.
                     List<String> savedCateCodes = db.Queryable<KdsCategory>().Select(it => it.code).ToList();
-                    foreach (KdsCategoryBO kdsMenuBO in list)
+                    foreach (KdsCategoryBO kdsCategoryBO in list)
                     {
-                            if(savedCateCodes.Contains(kdsMenuBO.id))
+                            if(savedCateCodes.Contains(kdsCategoryBO.id))
                             {
                                 updateList.Add(new KdsCategory()
                                 {
-                                    id = int.Parse(kdsMenuBO.id),
-                                    code = kdsMenuBO.id,
-                                    name = kdsMenuBO.name,
+                                    id = int.Parse(kdsCategoryBO.id),
+                                    code = kdsCategoryBO.id,
+                                    name = kdsCategoryBO.name,
                                 });
                             }
                             else
@@ -117,9 +117,9 @@ namespace EscortService.escort.service.kds.local
                                 // the catch reports the whole sync as failed.
                                 addList.Add(new KdsCategory()
                                 {
-                                    id = int.Parse(kdsMenuBO.id),
-                                    code = kdsMenuBO.id,
-                                    name = kdsMenuBO.name,
+                                    id = int.Parse(kdsCategoryBO.id),
+                                    code = kdsCategoryBO.id,
+                                    name = kdsCategoryBO.name,
                                     enable = true,
                                 });
                             }
