@@ -29,25 +29,25 @@ namespace EscortService.escort.service.system
             }
         }
 
-        public static void saveOrModify(SysVersion verion)
+        public static void saveOrModify(SysVersion version)
         {
             using (SqlSugarClient db = DbHelper.getInstance())
             {
-                if (verion.id > 0)
+                if (version.id > 0)
                 {
-                    db.Updateable<SysVersion>(verion).ExecuteCommand();
+                    db.Updateable<SysVersion>(version).ExecuteCommand();
                 }
                 else
                 {
-                    SysVersion v = db.Queryable<SysVersion>().Where(it => it.type.Equals(verion.type)).First();
+                    SysVersion v = db.Queryable<SysVersion>().Where(it => it.type.Equals(version.type)).First();
                     if (Assert.isNull(v))
                     {
-                        db.Insertable<SysVersion>(verion).ExecuteCommand();
+                        db.Insertable<SysVersion>(version).ExecuteCommand();
                     }
                     else
                     {
-                        verion.id = v.id;
-                        db.Updateable<SysVersion>(verion).ExecuteCommand();
+                        version.id = v.id;
+                        db.Updateable<SysVersion>(version).ExecuteCommand();
                     }
                 }
             }
