@@ -91,24 +91,24 @@ namespace EscortService.escort.service
                 IsAutoCloseConnection = true,
                 InitKeyType = InitKeyType.Attribute
             };
-            string connetTemp = "";
+            string connectionTemplate = "";
             if (dbType.Equals(PosDbType.SQLSERVER))
             {
                 plugin.dbPort = "";
                 config.DbType = SqlSugar.DbType.SqlServer;
-                connetTemp = "server={0}{1};Database={2};Uid={3};Pwd={4};MultipleActiveResultSets=true";
+                connectionTemplate = "server={0}{1};Database={2};Uid={3};Pwd={4};MultipleActiveResultSets=true";
             }
             else if (dbType.Equals(PosDbType.MYSQL))
             {
                 config.DbType = SqlSugar.DbType.MySql;
-                connetTemp = "server={0};port={1};Database={2};Uid={3};Pwd={4};CharSet=utf8mb4;min pool size=1";
+                connectionTemplate = "server={0};port={1};Database={2};Uid={3};Pwd={4};CharSet=utf8mb4;min pool size=1";
             }
             else if (dbType.Equals(PosDbType.PG_SQL))
             {
                 config.DbType = SqlSugar.DbType.PostgreSQL;
-                connetTemp = "HOST={0};PORT={1};Database={2};USER ID={3};PASSWORD={4}";
+                connectionTemplate = "HOST={0};PORT={1};Database={2};USER ID={3};PASSWORD={4}";
             }
-            config.ConnectionString = string.Format(connetTemp, plugin.dbHost, plugin.dbPort, plugin.dbName, plugin.dbUser, plugin.dbPwd);
+            config.ConnectionString = string.Format(connectionTemplate, plugin.dbHost, plugin.dbPort, plugin.dbName, plugin.dbUser, plugin.dbPwd);
 
             return config;
         }
