@@ -55,8 +55,7 @@ namespace EscortService.escort.service.pda
                 }
                 else
                 {
-                    int id = client.Insertable<PdaDevice>(device).ExecuteReturnIdentity();
-                    device.id = id;
+                    device.id = client.Insertable<PdaDevice>(device).ExecuteReturnIdentity();
                 }
                 return device;
             }
@@ -64,7 +63,7 @@ namespace EscortService.escort.service.pda
 
 
 
-        public static int @remove(int id)
+        public static int remove(int id)
         {
             using (var client = DbHelper.getInstance())
             {
