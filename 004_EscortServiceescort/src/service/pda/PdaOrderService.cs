@@ -60,7 +60,7 @@ namespace EscortService.escort.service.pda
         {
             try
             {
-                if (Assert.isNull(record) || (record.id < 1L))
+                if (Assert.isNull(record) || (record.id < 1))
                 {
                     return 0;
                 }
