@@ -120,9 +120,9 @@ namespace EscortService.escort.cloud.events {
                     }
                     zip.Save();
                 }
-            } catch (Exception ex1) {
+            } catch (Exception ex) {
                 error = "文件压缩异常";
-                LogUtil.error("文件压缩异常：", ex1);
+                LogUtil.error("文件压缩异常：", ex);
             }
         }
     }
