@@ -1,6 +1,7 @@
 using EscortService.escort.common.web.response;
 using EscortService.escort.service.pda.request;
 using EscortService.escort.service.pda.response;
+using EscortService.escort.service.pda.plugin;
 using PosTunnel.pda.bo;
 using System;
 using System.Collections.Generic;
@@ -20,25 +21,25 @@ namespace EscortService.escort.service.pda
 
         public static BaseResponse downData(string param)
         {
-            BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (string.IsNullOrEmpty(request.device) || string.IsNullOrEmpty(request.tableName))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "参数不完整");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "参数不完整");
                     return rvo;
                 }
                 if (DeviceService.query(request.device) == null)
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "此设备未注册");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "此设备未注册");
                     return rvo;
                 }
                 string error = "";                
                 List<Object> dataList = new List<Object>();
                 if (request.tableName.Equals("category"))
                 {
-                    List<CategoryBO> categoryList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadCategory(out error);
+                    List<CategoryBO> categoryList = BasicDataService.getInstance().loadCategory(out error);
                     if (Assert.isBlank(error) && Assert.isNotNull(categoryList))
                     {
                         dataList = categoryList.ConvertAll(it => it as Object);
@@ -46,7 +47,7 @@ namespace EscortService.escort.service.pda
                 }
                 else if (request.tableName.Equals("menu"))
                 {
-                    List<MenuBO> menuList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadMenu(out error);
+                    List<MenuBO> menuList = BasicDataService.getInstance().loadMenu(out error);
                     if (Assert.isBlank(error) && Assert.isNotNull(menuList))
                     {
                         dataList = menuList.ConvertAll(it => it as Object);
@@ -54,7 +55,7 @@ namespace EscortService.escort.service.pda
                 }
                 else if (request.tableName.Equals("annotateType"))
                 {
-                    List<AnnotateTypeBO> annotateTypeList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadAnnotateType(out error);
+                    List<AnnotateTypeBO> annotateTypeList = BasicDataService.getInstance().loadAnnotateType(out error);
                     if (Assert.isBlank(error) && Assert.isNotNull(annotateTypeList))
                     {
                         dataList = annotateTypeList.ConvertAll(it => it as Object);
@@ -62,7 +63,7 @@ namespace EscortService.escort.service.pda
                 }
                 else if (request.tableName.Equals("annotate"))
                 {
-                    List<AnnotateBO> annotateList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadAnnotate(out error);
+                    List<AnnotateBO> annotateList = BasicDataService.getInstance().loadAnnotate(out error);
                     if (Assert.isBlank(error) && Assert.isNotNull(annotateList))
                     {
                         dataList = annotateList.ConvertAll(it => it as Object);
@@ -70,7 +71,7 @@ namespace EscortService.escort.service.pda
                 }
                 else if (request.tableName.Equals("menuNote"))
                 {
-                    List<MenuNoteBO> menuNoteList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadMenuNote(out error);
+                    List<MenuNoteBO> menuNoteList = BasicDataService.getInstance().loadMenuNote(out error);
                     if (Assert.isBlank(error) && Assert.isNotNull(menuNoteList))
                     {
                         dataList = menuNoteList.ConvertAll(it => it as Object);
@@ -78,12 +79,12 @@ namespace EscortService.escort.service.pda
                 }
                 else
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_ERROR, "指定数据不存在:" + request.tableName);
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_ERROR, "指定数据不存在:" + request.tableName);
                     return rvo;
                 }
                 if (Assert.isBlank(error))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(new DownResponse()
+                    rvo = ResponseBuilder.succ(new DownResponse()
                     {
                         table = request.tableName
                         ,
@@ -94,12 +95,12 @@ namespace EscortService.escort.service.pda
                 }
                 else
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, error);
+                    rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, error);
                 }
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "下载数据接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "下载数据接口异常");
                 LogUtil.error("下载数据组装异常", ex);
             }
             return rvo;
@@ -112,14 +113,14 @@ namespace EscortService.escort.service.pda
         /// </summary>
         public static BaseResponse limitMenu(string param)
         {
-            BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {                
                 string error = "";
-                List<MenuBO> limitList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadLimitMenu(out error);
+                List<MenuBO> limitList = BasicDataService.getInstance().loadLimitMenu(out error);
                 if (Assert.isBlank(error))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(new DownResponse()
+                    rvo = ResponseBuilder.succ(new DownResponse()
                     {                        
                         size = limitList.Count
                         ,
@@ -128,12 +129,12 @@ namespace EscortService.escort.service.pda
                 }
                 else
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, error);
+                    rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, error);
                 }
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "估清数据接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "估清数据接口异常");
                 LogUtil.error("估清数据组装异常", ex);
             }
             return rvo;

@@ -2,6 +2,14 @@ using System;
 using System.IO;
 using System.Reflection;
 using EscortService.escort.service.pda.request;
+using EscortService.escort.service.pda.response;
+using EscortService.escort.service.pda.plugin;
+using EscortService.escort.service.model.pda;
+using EscortService.escort.service.model.system;
+using EscortService.escort.service.system;
+using EscortService.escort.common.web.response;
+using EscortService.escort.constant;
+using PosTunnel.pda.bo;
 using ToolsCommon.escort.util;
 
 namespace EscortService.escort.service.pda
@@ -20,18 +28,18 @@ namespace EscortService.escort.service.pda
         /// <summary>
         /// 注册设备
         /// </summary>
-        public static EscortService.escort.common.web.response.BaseResponse enrollDevice(string param)
+        public static BaseResponse enrollDevice(string param)
         {
-            EscortService.escort.common.web.response.BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (string.IsNullOrEmpty(request.device))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
                     return rvo;
                 }
-                EscortService.escort.service.model.pda.PdaDevice device = DeviceService.query(request.device);
+                PdaDevice device = DeviceService.query(request.device);
                 if (device == null)
                 {
                     int count = DeviceService.totalNum();
@@ -48,11 +56,11 @@ namespace EscortService.escort.service.pda
                     }
                 }
                 device.config = HomeService.query();
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(device);
+                rvo = ResponseBuilder.succ(device);
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "设备注册接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "设备注册接口异常");
                 LogUtil.error("设备注册异常", ex);
             }
             finally
@@ -66,29 +74,29 @@ namespace EscortService.escort.service.pda
         /// <summary>
         /// 配置查询
         /// </summary>
-        public static EscortService.escort.common.web.response.BaseResponse loadConfig(string param)
+        public static BaseResponse loadConfig(string param)
         {
-            EscortService.escort.common.web.response.BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (string.IsNullOrEmpty(request.device))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
                     return rvo;
                 }
-                EscortService.escort.service.model.pda.PdaDevice device = DeviceService.query(request.device);
+                PdaDevice device = DeviceService.query(request.device);
                 if (device == null)
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_FAIL, "设备信息不存在");
+                    rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_FAIL, "设备信息不存在");
                     return rvo;
                 }
                 device.config = HomeService.query();
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(device);
+                rvo = ResponseBuilder.succ(device);
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "设备配置接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "设备配置接口异常");
                 LogUtil.error("设备配置异常", ex);
             }
             finally
@@ -102,23 +110,23 @@ namespace EscortService.escort.service.pda
         /// <summary>
         /// 版本查询
         /// </summary>
-        public static EscortService.escort.common.web.response.BaseResponse checkVersion(string param)
+        public static BaseResponse checkVersion(string param)
         {
-            EscortService.escort.common.web.response.BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (string.IsNullOrEmpty(request.device))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
                     return rvo;
                 }
-                EscortService.escort.service.model.system.SysVersion version = EscortService.escort.service.system.VersionService.queryVersion(EscortService.escort.constant.SoftType.PDA().code);
+                SysVersion version = VersionService.queryVersion(SoftType.PDA().code);
                 if (Assert.isNotNull(version))
                 {
                     int code = 0;
                     int.TryParse(version.code, out code);
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(new EscortService.escort.service.pda.response.PdaVersion()
+                    rvo = ResponseBuilder.succ(new PdaVersion()
                     {
                         versionCode = code
                         ,
@@ -129,12 +137,12 @@ namespace EscortService.escort.service.pda
                 }
                 else
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("版本数据为空");
+                    rvo = ResponseBuilder.fail("版本数据为空");
                 }
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "版本接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "版本接口异常");
                 LogUtil.error("版本异常", ex);
             }
             finally
@@ -148,32 +156,32 @@ namespace EscortService.escort.service.pda
         /// <summary>
         /// 用户登录
         /// </summary>
-        public static EscortService.escort.common.web.response.BaseResponse peopleLogin(string param)
+        public static BaseResponse peopleLogin(string param)
         {
-            EscortService.escort.common.web.response.BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (Assert.isBlank(request.device) || Assert.isNull(request.body))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
                     return rvo;
                 }
-                PosTunnel.pda.bo.UserBO user = ConvertUtil.toObject<PosTunnel.pda.bo.UserBO>(request.body);
+                UserBO user = ConvertUtil.toObject<UserBO>(request.body);
                 string error = "";
-                PosTunnel.pda.bo.UserBO backUser = EscortService.escort.service.pda.plugin.UserService.getInstance().login(user, out error);
+                UserBO backUser = UserService.getInstance().login(user, out error);
                 if (Assert.isNotBlank(error))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(error);
+                    rvo = ResponseBuilder.fail(error);
                 }
                 else
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.succ(backUser);
+                    rvo = ResponseBuilder.succ(backUser);
                 }
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "设备配置接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "设备配置接口异常");
                 LogUtil.error("设备配置异常", ex);
             }
             finally
@@ -186,30 +194,30 @@ namespace EscortService.escort.service.pda
         /// <summary>
         /// 日志上传
         /// </summary>
-        public static EscortService.escort.common.web.response.BaseResponse softLog(string param)
+        public static BaseResponse softLog(string param)
         {
-            EscortService.escort.common.web.response.BaseResponse rvo = EscortService.escort.common.web.response.ResponseBuilder.fail("初始化");
+            BaseResponse rvo = ResponseBuilder.fail("初始化");
             try
             {
                 PdaRequest request = ConvertUtil.toObject<PdaRequest>(param);
                 if (Assert.isBlank(request.device) || Assert.isNull(request.body))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_IS_NULL, "设备编码不能为空");
                     return rvo;
                 }
                 string logFile = string.Format("pda.log/{0}.zip", request.device);
                 if (!isInsideFolder("pda.log", logFile))
                 {
-                    rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.PARAM_ERROR, "设备编码不合法");
+                    rvo = ResponseBuilder.fail(ResponseCode.PARAM_ERROR, "设备编码不合法");
                     return rvo;
                 }
                 string fileStr = request.body.ToString();
                 Base64Util.fileDecode(logFile, fileStr);
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.succ("日志上传完成");
+                rvo = ResponseBuilder.succ("日志上传完成");
             }
             catch (Exception ex)
             {
-                rvo = EscortService.escort.common.web.response.ResponseBuilder.fail(EscortService.escort.common.web.response.ResponseCode.BUSINESS_ERROR, "日志接口异常");
+                rvo = ResponseBuilder.fail(ResponseCode.BUSINESS_ERROR, "日志接口异常");
                 LogUtil.error("日志保存异常", ex);
             }
             finally

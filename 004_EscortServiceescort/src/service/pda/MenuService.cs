@@ -1,4 +1,5 @@
 using EscortService.escort.service.model.pda;
+using EscortService.escort.service.pda.plugin;
 using PosTunnel.pda.bo;
 using System;
 using System.Collections.Generic;
@@ -23,7 +24,7 @@ namespace EscortService.escort.service.pda
         /// </summary>
         public static List<MenuBO> query(out string error)
         {
-            List<MenuBO> dataList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadMenu(out error);
+            List<MenuBO> dataList = BasicDataService.getInstance().loadMenu(out error);
             if (Assert.isBlank(error)) {
                 return buildMenus(dataList, out error);
             }
@@ -113,7 +114,7 @@ namespace EscortService.escort.service.pda
 
         public static void batchSave(out string error)
         {
-            List<MenuBO> menuList = EscortService.escort.service.pda.plugin.BasicDataService.getInstance().loadMenu(out error);
+            List<MenuBO> menuList = BasicDataService.getInstance().loadMenu(out error);
             if (Assert.isNotBlank(error))
             {
                 return;
