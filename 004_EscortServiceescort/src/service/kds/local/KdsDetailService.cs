@@ -1,4 +1,4 @@
-using EscortService.escort.service.kds.local;
+using EscortService.escort.service.kds.local.filter;
 using EscortService.escort.service.model.kds;
 using EscortService.escort.constant;
 using SqlSugar;
@@ -17,9 +17,9 @@ namespace EscortService.escort.service.kds.local
         /// Pages order details, optionally narrowed to names containing filter.dataLike. total gets
         /// the full match count; pageIndex 2 with pageSize 20 returns rows 21 to 40.
         /// </summary>
-        public static List<KdsDetail> query(EscortService.escort.service.kds.local.filter.OrderFilter filter, ref int total)
+        public static List<KdsDetail> query(OrderFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text no condition is added, so every row is paged.
@@ -35,7 +35,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDetail query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsDetail>().Where(it => it.id == id).First();
             }
@@ -46,7 +46,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDetail saveOrModify(KdsDetail entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -65,14 +65,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsDetail> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDetail>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -83,7 +83,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDetail>().ExecuteCommand();
             }

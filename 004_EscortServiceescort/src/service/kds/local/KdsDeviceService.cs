@@ -1,4 +1,4 @@
-using EscortService.escort.service.kds.local;
+using EscortService.escort.service.kds.local.filter;
 using EscortService.escort.service.model.kds;
 using EscortService.escort.constant;
 using SqlSugar;
@@ -17,9 +17,9 @@ namespace EscortService.escort.service.kds.local
         /// Pages devices, optionally limited to one exact type. total gets the full match count;
         /// pageIndex 2 with pageSize 20 returns rows 21 to 40.
         /// </summary>
-        public static List<KdsDevice> query(EscortService.escort.service.kds.local.filter.DeviceFilter filter, ref int total)
+        public static List<KdsDevice> query(DeviceFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // A blank type adds no condition, so all devices are paged.
@@ -35,7 +35,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDevice> query(string type)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotBlank(type))
@@ -51,7 +51,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsDevice> queryCode(string code)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotBlank(code))
@@ -66,7 +66,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDevice query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsDevice>().Where(it => it.id == id).First();
             }
@@ -77,7 +77,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsDevice saveOrModify(KdsDevice entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -96,14 +96,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsDevice> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDevice>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -114,7 +114,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsDevice>().ExecuteCommand();
             }

@@ -1,4 +1,4 @@
-using EscortService.escort.service.kds.local;
+using EscortService.escort.service.kds.local.filter;
 using EscortService.escort.service.model.kds;
 using EscortService.escort.constant;
 using SqlSugar;
@@ -17,9 +17,9 @@ namespace EscortService.escort.service.kds.local
         /// Pages dishes by category code and name text. total gets the full match count; pageIndex
         /// 2 with pageSize 20 returns rows 21 to 40.
         /// </summary>
-        public static List<KdsGoods> query(EscortService.escort.service.kds.local.filter.FoodsFilter filter, ref int total)
+        public static List<KdsGoods> query(FoodsFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 if (Assert.isNotNull(filter))
@@ -44,7 +44,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsGoods query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsGoods>().Where(it => it.id == id).First();
             }
@@ -55,7 +55,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsGoods saveOrModify(KdsGoods entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -74,14 +74,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsGoods> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsGoods>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -92,7 +92,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsGoods>().ExecuteCommand();
             }

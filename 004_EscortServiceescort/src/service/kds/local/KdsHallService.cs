@@ -19,7 +19,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsHall> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every hall is paged.
@@ -35,7 +35,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsHall query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsHall>().Where(it => it.id == id).First();
             }
@@ -46,7 +46,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsHall saveOrModify(KdsHall entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -65,14 +65,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsHall> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsHall>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -83,7 +83,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsHall>().ExecuteCommand();
             }

@@ -19,7 +19,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every slot is paged.
@@ -35,7 +35,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> query()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().ToList();
             }
@@ -45,7 +45,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsNotch> queryValid()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().Where(it=>it.enable==true).ToList();
             }
@@ -55,7 +55,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsNotch query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsNotch>().Where(it => it.id == id).First();
             }
@@ -66,7 +66,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsNotch saveOrModify(KdsNotch entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -85,14 +85,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsNotch> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsNotch>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -103,7 +103,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsNotch>().ExecuteCommand();
             }

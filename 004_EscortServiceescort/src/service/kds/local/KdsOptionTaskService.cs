@@ -18,7 +18,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsOptionTask> query(String orderId)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsOptionTask>().Where(it => it.orderId == orderId).ToList();
             }
@@ -30,7 +30,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsOptionTask queryDescFirst(String orderId)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsOptionTask>().Where(it => it.orderId == orderId && it.optionType>0).OrderBy(it => it.createTime, OrderByType.Desc).First();
             }
@@ -40,7 +40,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsOptionTask> query(String orderId,int optionType)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsOptionTask>().Where(it => it.orderId == orderId && it.optionType == optionType).ToList();
             }
@@ -51,7 +51,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsOptionTask saveOrModify(KdsOptionTask entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 KdsOptionTask bo = db.Queryable<KdsOptionTask>().Where(it => it.orderId == entry.orderId && it.optionType==entry.optionType).First();
                 // Stamped on both insert and update, so a re-saved step becomes the newest one for
@@ -72,7 +72,7 @@ namespace EscortService.escort.service.kds.local
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsOptionTask>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -83,7 +83,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsOptionTask>().ExecuteCommand();
             }

@@ -19,7 +19,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static List<KdsTaskLog> query(BaseFilter filter, ref int total)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 List<IConditionalModel> conModels = new List<IConditionalModel>();
                 // Without filter text every log is paged.
@@ -35,7 +35,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsTaskLog query(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Queryable<KdsTaskLog>().Where(it => it.id == id).First();
             }
@@ -46,7 +46,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static KdsTaskLog saveOrModify(KdsTaskLog entry)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 if (entry.id > 0)
                 {
@@ -65,14 +65,14 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int batchSaveEntitys(List<KdsTaskLog> list)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Insertable(list).ExecuteCommand();
             }
         }
         public static int remove(int id)
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsTaskLog>().Where(it => it.id == id).ExecuteCommand();
             }
@@ -83,7 +83,7 @@ namespace EscortService.escort.service.kds.local
         /// </summary>
         public static int removeAll()
         {
-            using (var db = escort.service.DbHelper.getInstance())
+            using (var db = DbHelper.getInstance())
             {
                 return db.Deleteable<KdsTaskLog>().ExecuteCommand();
             }
