@@ -25,8 +25,8 @@ namespace MiteDex.pda.service
                 Dictionary<string, FoodItem>>();
 
         //(备注列表,备注字典【备注类型_备注名称,备注】,备注项字典)
-        private static ThereTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>> cacheNoteTuple =
-            new ThereTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>();
+        private static ThreeTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>> cacheNoteTuple =
+            new ThreeTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>();
 
         /// <summary>
         /// Refresh interval in seconds. Both the food cache and the note cache use it.
@@ -63,7 +63,7 @@ namespace MiteDex.pda.service
         /// with error set. The timestamp moves only on success, so a failed fetch is retried on the
         /// next call.
         /// </summary>
-        public static ThereTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>
+        public static ThreeTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>
             httpLoadNote(out string error)
         {
             error = "";
@@ -107,8 +107,8 @@ namespace MiteDex.pda.service
         /// </summary>
         private static void analysisNote(NoteData noteData)
         {
-            ThereTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>> tuple =
-                new ThereTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>();
+            ThreeTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>> tuple =
+                new ThreeTuple<List<AnnotateDTO>, Dictionary<string, AnnotateDTO>, Dictionary<string, NoteItem>>();
             List<NoteItem> noteItems = noteData.records;
             if (Assert.isNotNull(noteItems))
             {

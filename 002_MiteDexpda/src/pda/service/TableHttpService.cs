@@ -21,7 +21,7 @@ namespace MiteDex.pda.service {
         /// Shared by every caller: the halls, all tables, and a map from tableCode to the raw
         /// record. It is replaced as a whole on each refresh and never edited in place.
         /// </summary>
-        private static ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> cacheTableTuple = new ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>>();
+        private static ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> cacheTableTuple = new ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>>();
         private static int second = 30;
         /// <summary>
         /// Starts one window in the past, so the first load always reaches the service.
@@ -50,7 +50,7 @@ namespace MiteDex.pda.service {
         /// </summary>
         /// <param name="error"></param>
         /// <returns></returns>
-        public static ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> httpLoadAllTable(out string error) {
+        public static ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> httpLoadAllTable(out string error) {
             error = "";
             try
             {
@@ -102,7 +102,7 @@ namespace MiteDex.pda.service {
         private static void analysisTable(TableData tableData) {
             // The new cache is built aside and swapped in at the end, so callers never see a
             // half-filled one.
-            ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> threeTuple = new ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>>();
+            ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> threeTuple = new ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>>();
             List<TableItem> records = tableData.records;
             // Null records still replace the cache and leave all three fields null.
             if (Assert.isNotNull(records))
@@ -155,7 +155,7 @@ namespace MiteDex.pda.service {
         /// <param name="error"></param>
         /// <returns></returns>
         private static TableItem filterTable(String tableId, out string error) {
-            ThereTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> threeTuple = httpLoadAllTable(out error);
+            ThreeTuple<List<HallDTO>, List<TableDTO>, Dictionary<string, TableItem>> threeTuple = httpLoadAllTable(out error);
             // A failed refresh ends the lookup here, even if the returned cache still holds the
             // table.
             if (Assert.isNotBlank(error))

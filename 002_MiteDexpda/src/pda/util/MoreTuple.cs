@@ -7,7 +7,7 @@ namespace MiteDex.pda.util
     {
         /// <summary>
         /// Each larger tuple inherits the smaller one, so a FourTuple can be passed wherever a
-        /// TwoTuple or ThereTuple is expected.
+        /// TwoTuple or ThreeTuple is expected.
         /// </summary>
         public class TwoTuple<A, B>
         {
@@ -15,12 +15,12 @@ namespace MiteDex.pda.util
 
             public B second { get; set; }
         }
-        public class ThereTuple<A, B, C> : TwoTuple<A, B>
+        public class ThreeTuple<A, B, C> : TwoTuple<A, B>
         {
             public C third { get; set; }
         }
 
-        public class FourTuple<A, B, C, D> : ThereTuple<A, B, C>
+        public class FourTuple<A, B, C, D> : ThreeTuple<A, B, C>
         {
 
             public D fourth { get; set; }
