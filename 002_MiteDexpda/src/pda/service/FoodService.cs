@@ -82,7 +82,7 @@ namespace MiteDex.pda.service
 
         private static List<MenuBO> convertMenu(List<MenuDTO> dtos)
         {
-            List<MenuBO> cateBos = new List<MenuBO>();
+            List<MenuBO> menuBos = new List<MenuBO>();
             if (Assert.isNotNull(dtos))
             {
                 foreach (MenuDTO menu in dtos)
@@ -98,7 +98,7 @@ namespace MiteDex.pda.service
                     }
 
                     // customMenu is true only when isTempFood is exactly 1.
-                    cateBos.Add(new MenuBO
+                    menuBos.Add(new MenuBO
                     {
                         quantity = -1,
                         packMenu = false,
@@ -111,7 +111,7 @@ namespace MiteDex.pda.service
                 }
             }
 
-            return cateBos;
+            return menuBos;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace MiteDex.pda.service
         private static List<MenuNoteBO> convertMenuNote(List<MenuNoteDTO> dtos, out string error)
         {
             error = "";
-            List<MenuNoteBO> cateBos = new List<MenuNoteBO>();
+            List<MenuNoteBO> menuNoteBos = new List<MenuNoteBO>();
             if (Assert.isNotNull(dtos))
             {
                 // The note load error is ignored here; lookups simply fall back to the name.
@@ -136,7 +136,7 @@ namespace MiteDex.pda.service
                         noteId = tuple.second[key].itemID;
                     }
 
-                    cateBos.Add(new MenuNoteBO
+                    menuNoteBos.Add(new MenuNoteBO
                     {
                         menuId = dto.menuId,
                         noteId = noteId,
@@ -145,7 +145,7 @@ namespace MiteDex.pda.service
                 }
             }
 
-            return cateBos;
+            return menuNoteBos;
         }
 
         /// <summary>
