@@ -133,7 +133,6 @@ namespace MiteDex.pda.service
                     BaseResponse<OrderData> response = ConvertUtil.toObject<BaseResponse<OrderData>>(cnt);
                     if (response.success && response.code.Equals(ResponseCode.SUCCESS))
                     {
-                        OrderData orderData = response.data;
                         return true;
                     }
 
