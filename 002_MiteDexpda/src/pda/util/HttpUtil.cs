@@ -86,17 +86,17 @@ namespace MiteDex.pda.util
             {
                 return string.Empty;
             }
-            string newx = string.Empty;
+            string text = string.Empty;
             if (content.GetType() == typeof(request.order.OrderInfo))
             {
-                newx = ConvertUtil.toString(content);
+                text = ConvertUtil.toString(content);
             }
             else
             {
-                newx = content.ToString();
+                text = content.ToString();
             }
             // URL-encoded as UTF-8, so a space becomes + and & becomes %26.
-            return HttpUtility.UrlEncode(newx, Encoding.UTF8);
+            return HttpUtility.UrlEncode(text, Encoding.UTF8);
         }
 
         /// <summary>
