@@ -156,11 +156,11 @@ namespace MiteDex.pda.util
                     // repeated submits of one order share a trace ID.
                     request.traceID = Guid.NewGuid().ToString();
                 }
-                var jsonDic = new JsonSerializerSettings();
-                jsonDic.ContractResolver = new NullToEmptyStringResolver();
+                var jsonSettings = new JsonSerializerSettings();
+                jsonSettings.ContractResolver = new NullToEmptyStringResolver();
                 // Round-trips through JSON to get a flat map of top-level fields, which becomes
                 // the form body. Nested objects stay as JSON values.
-                Dictionary<string, object> bodyVars = ConvertUtil.toObject<Dictionary<string, object>>(JsonConvert.SerializeObject(request, jsonDic));
+                Dictionary<string, object> bodyVars = ConvertUtil.toObject<Dictionary<string, object>>(JsonConvert.SerializeObject(request, jsonSettings));
 
                 string str = "";
                 foreach (KeyValuePair<string, Object> kv in bodyVars)
