@@ -183,7 +183,7 @@ namespace MiteDex.pda.service {
             error = "";
             try
             {
-                TableItem tableBO = filterTable(tableId, out error);
+                TableItem tableItem = filterTable(tableId, out error);
                 if (Assert.isNotBlank(error))
                 {
                     return null;
@@ -193,7 +193,7 @@ namespace MiteDex.pda.service {
                 TableRequest request = new TableRequest();
                 // The search sends the cached name, not the given tableId, to the same endpoint
                 // that the full load uses.
-                request.tableName = tableBO.tableName;
+                request.tableName = tableItem.tableName;
 
                 //发送请求
                 string result = HttpUtil.getInstance().post(ConstantUrl.buildUrl(ConstantUrl.TABLE), request, out error);
