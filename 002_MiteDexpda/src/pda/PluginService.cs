@@ -8,7 +8,7 @@ namespace MiteDex.pda
         /// <summary>
         /// version is the numeric form of the same release that text shows, 3 for "V1.0.3".
         /// </summary>
-        public PluginBO pluginVerion()
+        public PluginBO pluginVersion()
         {
             return new PluginBO()
             {

@@ -7,6 +7,6 @@ namespace PosTunnel.pda
         /// <summary>
         /// Takes no arguments and returns a PluginBO whose version defaults to 0.
         /// </summary>
-        PluginBO pluginVerion();
+        PluginBO pluginVersion();
     }
 }

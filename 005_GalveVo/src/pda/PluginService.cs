@@ -5,7 +5,7 @@ namespace GalveVo.pda
 {
     public class PluginService : IPluginService
     {
-        public PluginBO pluginVerion()
+        public PluginBO pluginVersion()
         {
             return new PluginBO { version = 3, text = "V1.0.3" }; 
         }

@@ -34,7 +34,7 @@ namespace EscortService.escort.page.pda
                 pdaPlugin = saved;
             }
             string error;
-            PluginBO version = PluginService.getInstance().pluginVerion(out error);
+            PluginBO version = PluginService.getInstance().pluginVersion(out error);
             this.lblVersion.Text = "插件版本：" + (Assert.isNull(version) ? "未加载" : version.text);
             this.btnTest.Click += (sender, e) => testPlugin();
             // Runs after UIEditForm's own 确定 handling has set the dialog's result.

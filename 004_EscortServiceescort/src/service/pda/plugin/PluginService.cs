@@ -47,14 +47,14 @@ namespace EscortService.escort.service.pda.plugin
         /// <summary>
         /// Returns null with error set when no instance is available or the plugin call throws.
         /// </summary>
-        public PluginBO pluginVerion(out string error)
+        public PluginBO pluginVersion(out string error)
         {
             error = "";
             try
             {
                 if (Assert.isNotNull(pluginService))
                 {
-                    return pluginService.pluginVerion();
+                    return pluginService.pluginVersion();
                 }
                 error = "实例化对象为空";
             }
