@@ -15,7 +15,7 @@ namespace Tests
     {
         private static ConfigBO deadServer()
         {
-            return new ConfigBO { dataSource = "127.0.0.1," + ProgramHost.freePort(), dbName = "pos", userId = "sa", usePwd = "123456" };
+            return new ConfigBO { dataSource = "127.0.0.1," + ProgramHost.freePort(), dbName = "pos", userId = "sa", userPwd = "123456" };
         }
 
         [Fact]

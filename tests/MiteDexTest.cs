@@ -32,7 +32,7 @@ namespace Tests
             // A token from an earlier POS would be kept and refused by this one.
             ConstantUrl.accessToken = "";
             IDbConfigService config = new DbConfigService();
-            config.resetConnection(new ConfigBO { dataSource = $"http://127.0.0.1:{port}", userId = "1001", usePwd = "123456" }, out string error);
+            config.resetConnection(new ConfigBO { dataSource = $"http://127.0.0.1:{port}", userId = "1001", userPwd = "123456" }, out string error);
         }
 
         public void Dispose()

@@ -23,7 +23,7 @@ namespace MiteDex.database {
             // callers at once.
             ConstantUrl.baseUrl = config.dataSource;
             ConstantUrl.defaultUserCode = config.userId;
-            ConstantUrl.defaultUserPwd = config.usePwd;
+            ConstantUrl.defaultUserPwd = config.userPwd;
             return true;
         }
 

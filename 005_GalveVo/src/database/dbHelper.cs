@@ -82,7 +82,7 @@ namespace GalveVo.database
         private static SqlSugar.ConnectionConfig buildConfig(ConfigBO configBO)
         {
             SqlSugar.ConnectionConfig connectionConfig = new SqlSugar.ConnectionConfig();
-            connectionConfig.ConnectionString = string.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3};MultipleActiveResultSets=true", configBO.dataSource, configBO.dbName, configBO.userId, configBO.usePwd);
+            connectionConfig.ConnectionString = string.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3};MultipleActiveResultSets=true", configBO.dataSource, configBO.dbName, configBO.userId, configBO.userPwd);
             connectionConfig.DbType = DbType.SqlServer;
             connectionConfig.IsAutoCloseConnection = true;
             // Keys and identity columns come from the SugarColumn attributes on the entities.

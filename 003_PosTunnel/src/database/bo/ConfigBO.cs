@@ -15,6 +15,6 @@ namespace PosTunnel.database.bo
 
         public string userId { get; set; }
 
-        public string usePwd { get; set; }
+        public string userPwd { get; set; }
     }
 }

@@ -33,7 +33,7 @@ namespace EscortService.escort.service.pda.plugin
                 {
                     return;
                 }
-                (instance as IDbConfigService).resetConnection(new ConfigBO { dataSource = plugin.dbHost, dbName = plugin.dbName, userId = plugin.dbUser, usePwd = plugin.dbPwd }, out error);
+                (instance as IDbConfigService).resetConnection(new ConfigBO { dataSource = plugin.dbHost, dbName = plugin.dbName, userId = plugin.dbUser, userPwd = plugin.dbPwd }, out error);
             }
             catch (Exception exception)
             {
@@ -55,7 +55,7 @@ namespace EscortService.escort.service.pda.plugin
                 {
                     return false;
                 }
-                return (instance as IDbConfigService).testConnection(new ConfigBO { dataSource = plugin.dbHost, dbName = plugin.dbName, userId = plugin.dbUser, usePwd = plugin.dbPwd }, out error);
+                return (instance as IDbConfigService).testConnection(new ConfigBO { dataSource = plugin.dbHost, dbName = plugin.dbName, userId = plugin.dbUser, userPwd = plugin.dbPwd }, out error);
             }
             catch (Exception exception)
             {
