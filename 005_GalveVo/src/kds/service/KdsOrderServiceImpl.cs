@@ -269,7 +269,7 @@ namespace GalveVo.kds.service
                               $"inner join hall b on a.hallId=b.id " +
                               $"inner join tables c on a.tableId=c.code where a.id={orderId}";
 
-                        string printName = CustomSqlService.findExcute(db, sql, "").ObjToString();
+                        string printName = CustomSqlService.findExecute(db, sql, "").ObjToString();
 
                         string workNum = user.name;
                         // Layout: heading, two tabs, waiter name, a tab, then the action word.

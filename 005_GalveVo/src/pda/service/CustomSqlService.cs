@@ -19,7 +19,7 @@ namespace GalveVo.pda.service
         public static bool gtSqlVersion(SqlSugarClient client)
         {
             string sql = "select DATABASEPROPERTYEX('master','version') as version ";
-            return findExcute(client, sql, 500).ObjToInt() > 600;
+            return findExecute(client, sql, 500).ObjToInt() > 600;
         }
 
 
@@ -32,7 +32,7 @@ namespace GalveVo.pda.service
             string sql = "select id from station";
             using (SqlSugarClient client = database.DbHelper.getInstance())
             {
-                return findExcute(client, sql, 0).ObjToInt();
+                return findExecute(client, sql, 0).ObjToInt();
             }
 
         }
@@ -48,7 +48,7 @@ namespace GalveVo.pda.service
             string sql = "select isPayoff as orderId from orders where id=" + orderId;
             using (SqlSugarClient client = database.DbHelper.getInstance())
             {
-                return findExcute(client, sql, 1).ObjToInt();
+                return findExecute(client, sql, 1).ObjToInt();
             }
         }
         public static int dishAddNum(int orderId)
@@ -109,7 +109,7 @@ namespace GalveVo.pda.service
         {
             using (SqlSugarClient client = database.DbHelper.getInstance())
             {
-                return findExcute(client, sql, -1, parameters).ObjToInt();
+                return findExecute(client, sql, -1, parameters).ObjToInt();
             }
         }
         /// <summary>
@@ -120,12 +120,12 @@ namespace GalveVo.pda.service
         /// <param name="defValue"></param>
         /// <returns></returns>
 
-        public static object findExcute(SqlSugarClient client, string sql, object defValue)
+        public static object findExecute(SqlSugarClient client, string sql, object defValue)
         {
-            return findExcute(client, sql, defValue, null);
+            return findExecute(client, sql, defValue, null);
         }
 
-        private static object findExcute(SqlSugarClient client, string sql, object defValue, object parameters)
+        private static object findExecute(SqlSugarClient client, string sql, object defValue, object parameters)
         {
             try
             {

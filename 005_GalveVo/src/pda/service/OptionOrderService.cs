@@ -93,7 +93,7 @@ namespace GalveVo.pda.service
 
                         // 判断是否已退菜或已出菜
                         string sql_ = string.Format("select cast(quantity as numeric(18,4)) as quantity from detail where id={0} and outTag=0", int.Parse(detail.detailId));
-                        decimal opQuantity_ = CustomSqlService.findExcute(client, sql_, 0).ObjToDecimal();
+                        decimal opQuantity_ = CustomSqlService.findExecute(client, sql_, 0).ObjToDecimal();
                         if (opQuantity_.CompareTo(0) == 0)
                         {
                             error = "菜品已退或已出";
@@ -139,7 +139,7 @@ namespace GalveVo.pda.service
 
                         // 退菜后，如果该菜品已经全部退完，做法就不再算钱。
                         sql_ = string.Format("select cast(quantity as numeric(18,4)) as quantity from detail where id={0}", int.Parse(detail.detailId));
-                        decimal preQuantity_ = CustomSqlService.findExcute(client, sql_, 0).ObjToDecimal();
+                        decimal preQuantity_ = CustomSqlService.findExecute(client, sql_, 0).ObjToDecimal();
                         if (preQuantity_.CompareTo(0) == 0)
                         {
                             sql_ = "update detail set quantity=0,tCancelNum=0,amount=0 ,incomeAmount=0 where addParentId=@detailId and orderId=@orderId";
@@ -163,7 +163,7 @@ namespace GalveVo.pda.service
 
                         // 归还部分沽清量
                         sql_ = string.Format("select cast(quantity as numeric(18,4)) as quantity from menu where id={0}", int.Parse(detail.menuId));
-                        decimal menuQun_ = CustomSqlService.findExcute(client, sql_, 0).ObjToDecimal();
+                        decimal menuQun_ = CustomSqlService.findExecute(client, sql_, 0).ObjToDecimal();
                         if (menuQun_.CompareTo(-1) > 0)
                         {
                             sql_ = "update menu set quantity=round(quantity+@optionNum,2) where id=@menuId";
@@ -309,7 +309,7 @@ namespace GalveVo.pda.service
                         par.Add(new SugarParameter("@detailId", food.detailId));
                         par.Add(new SugarParameter("@orderId", orderId));
                         client.Ado.ExecuteCommand(sql_, par);
-                        if (CustomSqlService.findExcute(client,sql_,0).ObjToInt() == 0)
+                        if (CustomSqlService.findExecute(client,sql_,0).ObjToInt() == 0)
                         {
                             sql_ = "insert into detail (orderId,addNum,menuId,menuName,unit,price,quantity,discount,cookMode,palmId,type,mnty,msid,smid,CCDT,describe)  select -orderId as orderId,addNum,menuId,menuName,unit,price,quantity,discount,cookMode,palmId,4 as type,mnty,msid,smid,getDate() as CCDT,describe from detail  where orderId=@orderId and id = @detailId";
                             par.Clear();
@@ -331,7 +331,7 @@ namespace GalveVo.pda.service
 
                         // 告警单 
                         sql_ = string.Format("select '厅名:' + b.name + ' 餐桌:'+Convert(varchar,c.name) + ' 单号：' + Convert(varchar,a.id) from orders a inner join hall b on a.hallId=b.id inner join tables c on a.tableId=c.code where a.id={0}", orderId);
-                        string title = CustomSqlService.findExcute(client,sql_,"").ObjToString();
+                        string title = CustomSqlService.findExecute(client,sql_,"").ObjToString();
                         string userName = user.name;
                         string content = string.Format("{0}\t\t{1}\t{2}", title, userName, logText);
                         sql_ = "insert into errorPrint(id,operator,describe) select isnull(max(id),0)+1 as id,@operator,@describe from errorPrint";
