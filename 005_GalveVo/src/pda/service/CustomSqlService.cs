@@ -40,7 +40,7 @@ namespace GalveVo.pda.service
         public static int findOrderId(string tableId)
         {
             string sql = "select max(id) as orderId from orders where isPayoff = 0 and tableId=@tableId";
-            return excuteDefZero(sql, new { tableId = tableId });
+            return executeToInt(sql, new { tableId = tableId });
         }
 
         public static int payoff(int orderId)
@@ -55,14 +55,14 @@ namespace GalveVo.pda.service
         {
             string sql = "select max(oban) as oban from odba where oboi=" + orderId + " and obtyp in (0,2) ";
 
-            return excuteDefZero(sql);
+            return executeToInt(sql);
         }
 
         public static int cancelAddNum(int orderId)
         {
             string sql = "select max(oban) as oban from odba where oboi=" + orderId + " and obtyp = 1 ";
 
-            return excuteDefZero(sql);
+            return executeToInt(sql);
         }
 
 
@@ -70,7 +70,7 @@ namespace GalveVo.pda.service
         {
             string sql = "select orderId from detail where borrowtime = @serial";
 
-            return excuteDefZero(sql, new { serial = serial ?? "" });
+            return executeToInt(sql, new { serial = serial ?? "" });
         }
 
         /// <summary>
@@ -100,12 +100,12 @@ namespace GalveVo.pda.service
             }
         }
 
-        public static int excuteDefZero(string sql)
+        public static int executeToInt(string sql)
         {
-            return excuteDefZero(sql, null);
+            return executeToInt(sql, null);
         }
 
-        private static int excuteDefZero(string sql, object parameters)
+        private static int executeToInt(string sql, object parameters)
         {
             using (SqlSugarClient client = database.DbHelper.getInstance())
             {
