@@ -43,8 +43,8 @@ namespace GalveVo.kds.service
             {
                 if (Assert.isNotNull(db))
                 {
-                    var users = db.Queryable<KdsHallDTO>().ToList();
-                    return ConvertUtil.toObject<List<KdsHallBO>>(users);
+                    var halls = db.Queryable<KdsHallDTO>().ToList();
+                    return ConvertUtil.toObject<List<KdsHallBO>>(halls);
                 }
             }
             return new List<KdsHallBO>();
@@ -56,8 +56,8 @@ namespace GalveVo.kds.service
             {
                 if (Assert.isNotNull(db))
                 {
-                    var users = db.Queryable<KdsTableDTO>().ToList();
-                    return ConvertUtil.toObject<List<KdsTableBO>>(users);
+                    var tables = db.Queryable<KdsTableDTO>().ToList();
+                    return ConvertUtil.toObject<List<KdsTableBO>>(tables);
                 }
             }
             return new List<KdsTableBO>();
@@ -69,8 +69,8 @@ namespace GalveVo.kds.service
             {
                 if (Assert.isNotNull(db))
                 {
-                    var users = db.Queryable<KdsCategoryDTO>().ToList();
-                    return ConvertUtil.toObject<List<KdsCategoryBO>>(users);
+                    var categories = db.Queryable<KdsCategoryDTO>().ToList();
+                    return ConvertUtil.toObject<List<KdsCategoryBO>>(categories);
                 }
             }
             return new List<KdsCategoryBO>();
