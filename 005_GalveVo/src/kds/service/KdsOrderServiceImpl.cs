@@ -271,16 +271,16 @@ namespace GalveVo.kds.service
 
                         string printName = CustomSqlService.findExecute(db, sql, "").ObjToString();
 
-                        string workNum = user.name;
+                        string userName = user.name;
                         // Layout: heading, two tabs, waiter name, a tab, then the action word.
-                        string memo = $"{printName}\t\t{workNum}\t{type}";
+                        string memo = $"{printName}\t\t{userName}\t{type}";
                         // The new id is max(id)+1, or 1 on an empty table. It is read back with
                         // max(id) inside the same transaction, so the print job's taskIndex points
                         // at this slip.
                         sql = "insert into errorPrint(id,operator,describe) " +
                                     "select isnull(max(id),0)+1 as id,@operator,@describe from errorPrint";
                         listParameter.Clear();
-                        listParameter.Add(new SugarParameter("@operator", workNum));
+                        listParameter.Add(new SugarParameter("@operator", userName));
                         listParameter.Add(new SugarParameter("@describe", memo));
                         db.Ado.ExecuteCommand(sql, listParameter);
                         sql = "select isnull(max(id),1) as id from errorPrint";
