@@ -48,7 +48,7 @@ namespace GalveVo.pda.service
 
 
                 var checkDict = CustomSqlService.queryTodict(dishMenus.Select(it => int.Parse(it.menuId)).Distinct().ToList());
-                List<DishMenuBO> menus = valuationMenu(dishMenus, checkDict);
+                List<DishMenuBO> menus = validateMenu(dishMenus, checkDict);
                 if (Assert.isNotNull(menus) && menus.Count > 0)
                 {
                     StringBuilder sbr = new StringBuilder();
@@ -181,7 +181,7 @@ namespace GalveVo.pda.service
         /// <param name="dishMenus"></param>
         /// <param name="checkDict"></param>
         /// <returns></returns>
-        private static List<DishMenuBO> valuationMenu(List<DishMenuBO> dishMenus, Dictionary<int, CheckMenu> checkDict)
+        private static List<DishMenuBO> validateMenu(List<DishMenuBO> dishMenus, Dictionary<int, CheckMenu> checkDict)
         {
             List<DishMenuBO> notUsables = new List<DishMenuBO>();
             // Lines of the same dish count together against its stock.
@@ -272,7 +272,7 @@ namespace GalveVo.pda.service
                     continue;
                 }
                 string freeNote = "";
-                List<AnnotateBO> chargeNotes = ansysChargeNote(it, out freeNote);
+                List<AnnotateBO> chargeNotes = parseChargeNote(it, out freeNote);
                 //菜品详情
                 DetailDTO detail = buildMenuDetail(param, it, menu, freeNote);
                 var detailId = client.Insertable(detail).ExecuteReturnIdentity();
@@ -430,7 +430,7 @@ namespace GalveVo.pda.service
         /// <param name="menu"></param>
         /// <param name="freeNote"></param>
         /// <returns></returns>
-        private static List<AnnotateBO> ansysChargeNote(DishMenuBO menu, out string freeNote)
+        private static List<AnnotateBO> parseChargeNote(DishMenuBO menu, out string freeNote)
         {
             List<string> freeNotes = new List<string>();
             List<AnnotateBO> chargeNotes = new List<AnnotateBO>();
