@@ -362,7 +362,7 @@ namespace GalveVo.pda.service
             noteDt.isAddIncome = 1;
             noteDt.addIncomeType = mode;
             noteDt.incomeValue = note.value;
-            onlyDetail(noteDt, param.serial);
+            fillDetailFields(noteDt, param.serial);
             return noteDt;
         }
 
@@ -402,7 +402,7 @@ namespace GalveVo.pda.service
                 incomeValue = 0,
                 incomeAmount = 0
             };
-            onlyDetail(detail, param.serial);
+            fillDetailFields(detail, param.serial);
             return detail;
         }
 
@@ -411,7 +411,7 @@ namespace GalveVo.pda.service
         /// 校验方法详情
         /// </summary>
         /// <param name="detail"></param>
-        private static void onlyDetail(DetailDTO detail, string serial)
+        private static void fillDetailFields(DetailDTO detail, string serial)
         {
             detail.isPreOut = 0;
             detail.outTag = 0;
