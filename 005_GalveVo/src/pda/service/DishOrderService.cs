@@ -438,10 +438,10 @@ namespace GalveVo.pda.service
             {
                 freeNotes.Add(menu.customNote);
             }
-            var menuts = menu.menuNotes;
-            if (Assert.isNotNull(menuts) && menuts.Count > 0)
+            var menuNotes = menu.menuNotes;
+            if (Assert.isNotNull(menuNotes) && menuNotes.Count > 0)
             {
-                foreach (var it in menuts)
+                foreach (var it in menuNotes)
                 {
                     freeNotes.Add(it.name);
                     if (it.value > 0)
@@ -494,7 +494,7 @@ namespace GalveVo.pda.service
         /// <param name="param"></param>
         private static void saveODBA(SqlSugarClient client, OrderParam param)
         {
-            OdbaDTO oda = new OdbaDTO()
+            OdbaDTO odba = new OdbaDTO()
             {
                 oban = param.addNum,
                 obdt = DateUtil.getNowDateTime(),
@@ -507,7 +507,7 @@ namespace GalveVo.pda.service
                 aodptag = 0,
                 recordUpdated = 0
             };
-            client.Insertable(oda).ExecuteReturnIdentity();
+            client.Insertable(odba).ExecuteReturnIdentity();
 
         }
 
