@@ -376,7 +376,7 @@ namespace GalveVo.pda.service
         private static void outFood(OrderInfoBO orderInfo, out string error)
         {
             error = "";
-            List<int> detaildIds = orderInfo.details.Select(it => int.Parse(it.detailId)).Distinct().ToList();
+            List<int> detailIds = orderInfo.details.Select(it => int.Parse(it.detailId)).Distinct().ToList();
             int orderId = int.Parse(orderInfo.orderId);
 
             using (SqlSugarClient client = DbHelper.getInstance())
@@ -384,7 +384,7 @@ namespace GalveVo.pda.service
                 try
                 {
                     client.Ado.BeginTran();
-                    string sql = "update detail set outTag = 1 where id in (" + string.Join(",", detaildIds) + ") and orderId = @orderId";
+                    string sql = "update detail set outTag = 1 where id in (" + string.Join(",", detailIds) + ") and orderId = @orderId";
                     List<SugarParameter> par = new List<SugarParameter>();
                     par.Add(new SugarParameter("@orderId", orderId));
                     client.Ado.ExecuteCommand(sql, par);
