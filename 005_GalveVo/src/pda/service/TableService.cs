@@ -60,7 +60,7 @@ namespace GalveVo.pda.service
         /// 查询餐桌信息
         /// </summary>
         /// <returns></returns>
-        public static TableBO queryTable(int code)
+        public static TableBO queryTable(int tableId)
         {
             using (SqlSugarClient client = DbHelper.getInstance())
             {
@@ -69,11 +69,11 @@ namespace GalveVo.pda.service
                     TableDTO dto = null;
                     if (CustomSqlService.gtSqlVersion(client))
                     {
-                        dto = client.Queryable<TableDTO>().Where(it => it.id == code).First();
+                        dto = client.Queryable<TableDTO>().Where(it => it.id == tableId).First();
                     }
                     else
                     {
-                        List<TableDTO> dtos = client.Queryable<TableDTO>().Where(it => it.id == code).ToList();
+                        List<TableDTO> dtos = client.Queryable<TableDTO>().Where(it => it.id == tableId).ToList();
                         if(Assert.isNotNull(dtos) && dtos.Count > 0)
                         {
                             dto = dtos[0];
