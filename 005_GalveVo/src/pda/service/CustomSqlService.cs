@@ -129,10 +129,10 @@ namespace GalveVo.pda.service
         {
             try
             {
-                List<string> oids = client.Ado.SqlQuery<string>(sql, parameters).ToList();
-                if (Assert.isNotNull(oids) && oids.Count > 0 && Assert.isNotNull(oids[0]))
+                List<string> values = client.Ado.SqlQuery<string>(sql, parameters).ToList();
+                if (Assert.isNotNull(values) && values.Count > 0 && Assert.isNotNull(values[0]))
                 {
-                    return oids[0];
+                    return values[0];
                 }
             }
             catch (Exception e)
