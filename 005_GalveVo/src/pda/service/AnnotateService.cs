@@ -47,12 +47,12 @@ namespace GalveVo.pda.service
         {
             using (SqlSugar.SqlSugarClient client = DbHelper.getInstance())
             {
-                var mptps = new Dictionary<string ,List<MenuNoteBO>>();
+                var noteGroups = new Dictionary<string ,List<MenuNoteBO>>();
                 if (Assert.isNotNull(client))
                 {
-                    mptps = convert(ConvertUtil.toObject<List<MenuNoteBO>>(client.Queryable<MenuNoteDTO>().ToList()));
+                    noteGroups = convert(ConvertUtil.toObject<List<MenuNoteBO>>(client.Queryable<MenuNoteDTO>().ToList()));
                 }
-                return mptps;
+                return noteGroups;
             }
         }
 
