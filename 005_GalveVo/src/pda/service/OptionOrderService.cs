@@ -163,8 +163,8 @@ namespace GalveVo.pda.service
 
                         // 归还部分沽清量
                         sql_ = string.Format("select cast(quantity as numeric(18,4)) as quantity from menu where id={0}", int.Parse(detail.menuId));
-                        decimal menuQun_ = CustomSqlService.findExecute(client, sql_, 0).ObjToDecimal();
-                        if (menuQun_.CompareTo(-1) > 0)
+                        decimal menuQuantity_ = CustomSqlService.findExecute(client, sql_, 0).ObjToDecimal();
+                        if (menuQuantity_.CompareTo(-1) > 0)
                         {
                             sql_ = "update menu set quantity=round(quantity+@optionNum,2) where id=@menuId";
                             par.Clear();
