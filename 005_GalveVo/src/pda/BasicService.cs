@@ -7,42 +7,42 @@ namespace GalveVo.pda
 {
     public class BasicService : IBasicService
     {
-        public System.Collections.Generic.List<AnnotateBO> loadAnnotate()
+        public List<AnnotateBO> loadAnnotate()
         {
            return AnnotateService.queryAnnotate();
         }
 
-        public System.Collections.Generic.List<AnnotateTypeBO> loadAnnotateType()
+        public List<AnnotateTypeBO> loadAnnotateType()
         {
             return AnnotateService.queryAnnotateType();
         }
 
-        public System.Collections.Generic.List<CategoryBO> loadCategory()
+        public List<CategoryBO> loadCategory()
         {
            return CategoryService.queryAll();
         }
 
-        public System.Collections.Generic.List<HallBO> loadHall()
+        public List<HallBO> loadHall()
         {
             return TableService.queryHall();
         }
 
-        public System.Collections.Generic.List<MenuBO> loadLimitMenu()
+        public List<MenuBO> loadLimitMenu()
         {
             return MenuService.queryLimitMenu();
         }
 
-        public System.Collections.Generic.List<MenuBO> loadMenu()
+        public List<MenuBO> loadMenu()
         {
           return MenuService.queryAllMenu();
         }
 
-        public System.Collections.Generic.List<MenuNoteBO> loadMenuNote()
+        public List<MenuNoteBO> loadMenuNote()
         {
            return AnnotateService.queryMenuNote();
         }
 
-        public System.Collections.Generic.List<TableBO> loadTable()
+        public List<TableBO> loadTable()
         {
             return TableService.queryTable();
         }
