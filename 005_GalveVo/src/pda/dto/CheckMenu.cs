@@ -5,6 +5,7 @@ namespace GalveVo.pda.dto
 {
     /// <summary>
     /// 查询菜品
+    /// This class carries no SugarTable attribute, so it maps no table by itself.
     /// </summary>
     public class CheckMenu
     {
@@ -14,9 +15,6 @@ namespace GalveVo.pda.dto
         //厨打点单打印机;scsn,scna
         // 毛利(进货价最高值与最低值之间)
         public int menuId { get; set; }
-        /// <summary>
-        /// This class carries no SugarTable attribute, so it maps no table by itself.
-        /// </summary>
         public string menuName { get; set; }
 
         public int categoryId { get; set; }

@@ -12,11 +12,11 @@ namespace GalveVo.pda.dto
         //  aodptag , waiter, chWaiter, pji , tipa , RecordUpdated , orcd, hcam, zsam , mdam , ljam , tcam,spam1,spam2,spam3,spare1,spare2,spare3,customerId,
         //  iscount,alldiscount,ordertype,cardid,codepath,newid,yxtype,customertype,ssAmount,nonssAmount,ordermemo,orderLabel,receiveCash,receiveQrCode
 
-        [SugarColumn(IsPrimaryKey = true, IsIdentity = true)]
-        public int id { get; set; }
         /// <summary>
         /// Maps the Orders table. id is assigned by the database, and Detail.orderId refers to it.
         /// </summary>
+        [SugarColumn(IsPrimaryKey = true, IsIdentity = true)]
+        public int id { get; set; }
         public int stationId { get; set; }
         /// <summary>
         /// Both date-times are held as text. queryOrders also returns orderDateTime a second time
